@@ -1,0 +1,10 @@
+namespace Mivolor.VMS
+{
+    /// <summary>
+    /// Subscribers are attached with IApiContext.RegisterServerHealthSubsciber.
+    /// </summary>
+    public interface IServerHealthSubscriber
+    {
+        void Process(ServerHealth serverHealth);
+    }
+}

@@ -1,0 +1,93 @@
+using System.Reflection;
+
+namespace Mivolor.VMS
+{
+    /// <summary>
+    /// The values are explicit numeric codes, some written in hex and some in decimal. Each name's
+    /// suffix equals its value.
+    /// </summary>
+    [Obfuscation(Exclude = true)]
+    public enum OrionEventType
+    {
+        Event1 = 1,
+        Event2 = 2,
+        Event3 = 3,
+        Event17 = 0x11,
+        Event23 = 0x17,
+        Event24 = 0x18,
+        Event25 = 0x19,
+        Event26 = 0x1a,
+        Event27 = 0x1b,
+        Event28 = 0x1c,
+        Event29 = 0x1d,
+        Event30 = 0x1e,
+        Event31 = 0x1f,
+        Event32 = 0x20,
+        Event33 = 0x21,
+        Event35 = 0x23,
+        Event36 = 0x24,
+        Event37 = 0x25,
+        Event41 = 0x29,
+        Event44 = 0x2c,
+        Event45 = 0x2d,
+        Event47 = 0x2f,
+        Event67 = 0x43,
+        Event69 = 0x45,
+        Event70 = 70,
+        Event73 = 0x49,
+        Event76 = 0x4c,
+        Event78 = 0x4e,
+        Event109 = 0x6d,
+        Event110 = 110,
+        Event117 = 0x75,
+        Event118 = 118,
+        Event119 = 0x77,
+        Event121 = 0x79,
+        Event122 = 0x7a,
+        Event123 = 0x7b,
+        Event126 = 0x7e,
+        Event127 = 0x7f,
+        Event149 = 0x95,
+        Event152 = 0x98,
+        Event158 = 0x9e,
+        Event165 = 0xa5,
+        Event187 = 0xbb,
+        Event188 = 0xbc,
+        Event189 = 0xbd,
+        Event190 = 190,
+        Event191 = 0xbf,
+        Event201 = 0xc9,
+        Event214 = 0xd6,
+        Event215 = 0xd7,
+        Event216 = 0xd8,
+        Event217 = 0xd9,
+        Event218 = 0xda,
+        Event219 = 0xdb,
+        Event222 = 0xde,
+        Event238 = 0xee,
+        Event239 = 0xef,
+        Event240 = 240,
+        Event241 = 0xf1,
+        Event242 = 0xf2,
+        Event250 = 250,
+        Event251 = 0xfb,
+        Event265 = 0x109,
+        Event270 = 270,
+        Event271 = 0x10f,
+        Event272 = 0x110,
+        Event273 = 0x111,
+        Event274 = 0x112,
+        Event280 = 280,
+        Event281 = 0x119,
+        /// <summary>
+        /// For example, 0x40b is 1035 and 0x5fc is 1532.
+        /// </summary>
+        Event1035 = 0x40b,
+        Event1133 = 0x475,
+        Event1136 = 0x478,
+        Event1204 = 0x4b4,
+        Event1205 = 0x4b5,
+        Event1531 = 0x5fb,
+        Event1532 = 0x5fc
+    }
+}

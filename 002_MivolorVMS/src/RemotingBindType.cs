@@ -1,0 +1,23 @@
+namespace Mivolor.VMS
+{
+	/// <summary>
+	/// Способ привязки удаленного взаимодействия
+	/// </summary>
+	public enum RemotingBindType
+	{
+		/// <summary>
+		/// Автоматически
+		/// </summary>
+		Auto,
+
+		/// <summary>
+		/// По имени DNS
+		/// </summary>
+		Dns,
+
+		/// <summary>
+		/// Заданный адрес
+		/// </summary>
+		SpecifiedAddress,
+	}
+}
