@@ -130,12 +130,6 @@ namespace Mivolor.VMS
 		#endregion Methods
 	}
 
-	public enum VADEventType
-	{
-		Enter = 0,
-		Leave = 1
-	}
-
 	public static class VADEventTypeExtension
 	{
 		public static string ToUserString(this VADEventType type)
