@@ -3,6 +3,12 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+    public enum AnalyticsModuleOperation
+    {
+        Suspend,
+        Resume
+    }
+
     public static class AnalyticsModuleOperationExtension
     {
         public static String ToUserString(this AnalyticsModuleOperation type)

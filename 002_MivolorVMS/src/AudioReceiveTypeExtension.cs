@@ -2,6 +2,13 @@ using System;
 
 namespace Mivolor.VMS
 {
+    public enum AudioReceiveType
+    {
+        Default,
+        SeparateStream,
+        WithVideo
+    }
+
     public static class AudioReceiveTypeExtension
     {
         public static string ToUserString(this AudioReceiveType type)

@@ -2,6 +2,13 @@ using System;
 
 namespace Mivolor.VMS
 {
+    public enum CameraAlarmLevel
+    {
+        Notification,
+        Alarm,
+        Error
+    }
+
     public static class CameraAlarmLevelExtension
     {
         public static string ToUserString(this CameraAlarmLevel level)

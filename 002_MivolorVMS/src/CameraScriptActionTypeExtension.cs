@@ -2,6 +2,42 @@ using System;
 
 namespace Mivolor.VMS
 {
+    public enum CameraScriptActionType
+    {
+        SendSms,
+        SendEmail,
+        RunApplication,
+        OpenCameraUrl,
+        StartRecord,
+        StopRecord,
+        Alarm,
+        Notification,
+        DisableFrameSkipping,
+        SaveFrame,
+        UploadFrameToFtp,
+        SwitchToBaseStream,
+        SetIORelayPort,
+        Pause,
+        TcpRequest,
+        CallPtzPreset,
+        WiegandRequest,
+        ExecuteCode,
+        ExportLPRReport,
+        OpenIntercomLock,
+        SendToMessenger,
+        DashboardSummary,
+        PlayAudioFile,
+        External,
+        ExportCounterReport,
+        ExportAlarmReport,
+        SendIORelayImpulse,
+        SetAnalyticsModuleState,
+        ExportFRAnalyticsReport,
+        SetIOCameraPort,
+        SendIOCameraImpulse,
+        RunSql
+    }
+
     /// <summary>
     /// Localized labels for rule actions; FromUserString reverses them by scanning every enum
     /// value.

@@ -1,5 +1,12 @@
 namespace Mivolor.VMS
 {
+    public enum CameraSequenceReason
+    {
+        Demand,
+        Constant,
+        Motion
+    }
+
     /// <summary>
     /// Причина поступления видеоряда для записи.
     /// </summary>

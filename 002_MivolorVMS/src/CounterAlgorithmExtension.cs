@@ -3,6 +3,12 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	public enum CounterAlgorithm
+	{
+		Alg1,
+		Alg2
+	}
+
 	public static class CounterAlgorithmExtension
 	{
 		public static string ToUserString(this CounterAlgorithm type)

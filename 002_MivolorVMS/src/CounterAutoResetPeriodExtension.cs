@@ -3,6 +3,15 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	public enum CounterAutoResetPeriod
+	{
+		Never,
+		Day,
+		Week,
+		Month,
+		Year
+	}
+
 	public static class CounterAutoResetPeriodExtension
 	{
         /// <summary>

@@ -2,6 +2,18 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	/// <summary>
+	/// Each value is one step of 1024 above the previous one; Kernel.ConvertSize relies on it.
+	/// </summary>
+	public enum DiskSizeUnit
+	{
+		Byte = 0,
+		KByte = 1,
+		MByte = 2,
+		GByte = 3,
+		TByte = 4
+	}
+
 	//*********************************************************************
 	/// <summary>
 	/// Методы-расширения для перечислимого типа DiskSizeUnitExtension

@@ -2,6 +2,13 @@ using System;
 
 namespace Mivolor.VMS
 {
+	public enum FRAnalyticsReportType
+	{
+		InOut,
+		Gender,
+		Unique
+	}
+
 	/// <summary>
 	/// An unmatched value shows as "?".
 	/// </summary>

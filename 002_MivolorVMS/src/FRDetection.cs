@@ -6,6 +6,14 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	#region FREntranceType
+	public enum FREntranceType
+	{
+		Entrance,
+		Exit
+	}
+	#endregion
+
 	#region FREntranceTypeExtension
 	public static class FREntranceTypeExtension
 	{

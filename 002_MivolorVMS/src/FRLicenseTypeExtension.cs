@@ -1,5 +1,21 @@
 namespace Mivolor.VMS
 {
+    /// <summary>
+    /// A licence stores the type in 3 bits and UnpackLicense reserves 7, so the values stay 0 to 6
+    /// and never change. FRLicenseInfo.Check spends licences in ascending value, so the values
+    /// rise with what a licence allows (see CheckSupport): Recognition, allowing every mode, is last.
+    /// </summary>
+    public enum FRLicenseType
+    {
+        FaceDetection = 0,
+        MaskDetection = 1,
+        Search = 2,
+        Verification = 3,
+        Analytics = 4,
+        RecognitionAndAnalytics = 5,
+        Recognition = 6
+    }
+
     public static class FRLicenseTypeExtension
     {
         /// <summary>

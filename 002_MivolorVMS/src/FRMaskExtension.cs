@@ -2,6 +2,13 @@ using System;
 
 namespace Mivolor.VMS
 {
+    public enum FRMask
+    {
+        Unknown,
+        Detected,
+        NotDetected
+    }
+
     public static class FRMaskExtension
     {
         public static string ToUserString(this FRMask type)

@@ -1,5 +1,12 @@
 namespace Mivolor.VMS
 {
+    public enum FRPassage
+    {
+        None,
+        Entrance,
+        Exit
+    }
+
     public static class FRPassageExtension
     {
         public static string ToUserString(this FRPassage type)

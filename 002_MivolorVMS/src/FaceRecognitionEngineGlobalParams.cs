@@ -4,6 +4,35 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	public enum FRMatcherAlgorithm
+	{
+		Alg1,
+		Alg2,
+		Precise
+	}
+
+	public enum FRDetectorAlgorithm
+	{
+		Alg1,
+		Alg2
+	}
+
+	public enum FREthnicity
+	{
+		Unknown,
+		Asian,
+		Black,
+		Caucasian,
+		EastIndian
+	}
+
+	public enum FRGender
+	{
+		Unknown,
+		Male,
+		Female
+	}
+
 	public static class FRMatcherAlgorithmExtension
 	{
 		public static string ToUserString( this FRMatcherAlgorithm type )

@@ -3,6 +3,14 @@ using System;
 namespace Mivolor.VMS
 {
 	/// <summary>
+	/// The value is the line index into Resources.FiresecEventTypesRus: members go in the line order
+	/// of that resource. The code names no member.
+	/// </summary>
+	public enum FiresecEventType
+	{
+	}
+
+	/// <summary>
 	/// Localizes FiresecEventType; the Russian names come from one resource, one line per enum
 	/// value, indexed by the enum's integer value.
 	/// </summary>

@@ -27,7 +27,7 @@ namespace Mivolor.VMS
         /// <summary>
         /// Indexing only happens for server-side detection with indexing switched on.
         /// </summary>
-        public override Boolean IsIndexable { get { return Type == MotionDetectorType.Server && IndexType != MotionIndexType.Disable; } }
+        public override Boolean IsIndexable { get { return Type == MotionDetectorType.Server && IndexType != MotionIndexType.None; } }
 
 
         public MotionDetectorType Type { get; set; }

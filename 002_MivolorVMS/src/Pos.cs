@@ -26,7 +26,7 @@ namespace Mivolor.VMS
                     return Resources.PosProtocol_Iiko;
                 case PosProtocol.Json:
                     return Resources.PosProtocol_Json;
-				case PosProtocol.MagnitUdp:
+				case PosProtocol.IxsarioUdp:
 					return Resources.PosProtocol_MagnitUdp;
                 case PosProtocol.Axiom:
                     return Resources.PosProtocol_Axiom;
@@ -49,7 +49,7 @@ namespace Mivolor.VMS
             // is spelled that way.
             if (userString.Equals(Resources.PosProtocol_Iiko, StringComparison.OrdinalIgnoreCase)) return PosProtocol.Iiko;
             if (userString.Equals(Resources.PosProtocol_Json, StringComparison.OrdinalIgnoreCase)) return PosProtocol.Json;
-            if (userString.Equals(Resources.PosProtocol_MagnitUdp, StringComparison.OrdinalIgnoreCase)) return PosProtocol.MagnitUdp;
+            if (userString.Equals(Resources.PosProtocol_MagnitUdp, StringComparison.OrdinalIgnoreCase)) return PosProtocol.IxsarioUdp;
             if (userString.Equals(Resources.PosProtocol_Axiom, StringComparison.OrdinalIgnoreCase)) return PosProtocol.Axiom;
 
             // Any string that matches none of the checks above, including the Atol2TCP text

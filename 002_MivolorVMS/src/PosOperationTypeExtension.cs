@@ -493,115 +493,115 @@ namespace Mivolor.VMS
 
             // Magnit codes start here. ToPosTerminalType assigns them the underlying range 158 to
             // 194.
-            if (pot == PosOperationType.Magnit_SystemReboot)
+            if (pot == PosOperationType.Ixsario_SystemReboot)
                 return Resources.PosOperationType_Magnit_SystemReboot;
 
-            if (pot == PosOperationType.Magnit_Login)
+            if (pot == PosOperationType.Ixsario_Login)
                 return Resources.PosOperationType_Magnit_Login;
 
-            if (pot == PosOperationType.Magnit_Logout)
+            if (pot == PosOperationType.Ixsario_Logout)
                 return Resources.PosOperationType_Magnit_Logout;
 
-            if (pot == PosOperationType.Magnit_ShiftOpen)
+            if (pot == PosOperationType.Ixsario_ShiftOpen)
                 return Resources.PosOperationType_Magnit_ShiftOpen;
 
-            if (pot == PosOperationType.Magnit_ShiftClose)
+            if (pot == PosOperationType.Ixsario_ShiftClose)
                 return Resources.PosOperationType_Magnit_ShiftClose;
 
-            if (pot == PosOperationType.Magnit_AppendPosition)
+            if (pot == PosOperationType.Ixsario_AppendPosition)
                 return Resources.PosOperationType_Magnit_AppendPosition;
 
-            if (pot == PosOperationType.Magnit_DeletePosition)
+            if (pot == PosOperationType.Ixsario_DeletePosition)
                 return Resources.PosOperationType_Magnit_DeletePosition;
 
-            if (pot == PosOperationType.Magnit_PrintOpReport)
+            if (pot == PosOperationType.Ixsario_PrintOpReport)
                 return Resources.PosOperationType_Magnit_PrintOpReport;
 
-            if (pot == PosOperationType.Magnit_OpenDrawer)
+            if (pot == PosOperationType.Ixsario_OpenDrawer)
                 return Resources.PosOperationType_Magnit_OpenDrawer;
 
-            if (pot == PosOperationType.Magnit_ReceiptCancelation)
+            if (pot == PosOperationType.Ixsario_ReceiptCancelation)
                 return Resources.PosOperationType_Magnit_ReceiptCancelation;
 
-            if (pot == PosOperationType.Magnit_DepositMoney)
+            if (pot == PosOperationType.Ixsario_DepositMoney)
                 return Resources.PosOperationType_Magnit_DepositMoney;
 
-            if (pot == PosOperationType.Magnit_ItemAddFromList)
+            if (pot == PosOperationType.Ixsario_ItemAddFromList)
                 return Resources.PosOperationType_Magnit_ItemAddFromList;
 
-            if (pot == PosOperationType.Magnit_ItemAddFromBarcode)
+            if (pot == PosOperationType.Ixsario_ItemAddFromBarcode)
                 return Resources.PosOperationType_Magnit_ItemAddFromBarcode;
 
-            if (pot == PosOperationType.Magnit_RecordDeferredReceipt)
+            if (pot == PosOperationType.Ixsario_RecordDeferredReceipt)
                 return Resources.PosOperationType_Magnit_RecordDeferredReceipt;
 
-            if (pot == PosOperationType.Magnit_RequestDeferredReceipt)
+            if (pot == PosOperationType.Ixsario_RequestDeferredReceipt)
                 return Resources.PosOperationType_Magnit_RequestDeferredReceipt;
 
-            if (pot == PosOperationType.Magnit_ReceiptEnd)
+            if (pot == PosOperationType.Ixsario_ReceiptEnd)
                 return Resources.PosOperationType_Magnit_ReceiptEnd;
 
-            if (pot == PosOperationType.Magnit_ReceiptSellBegin)
+            if (pot == PosOperationType.Ixsario_ReceiptSellBegin)
                 return Resources.PosOperationType_Magnit_ReceiptSellBegin;
 
-            if (pot == PosOperationType.Magnit_ReceiptNumber)
+            if (pot == PosOperationType.Ixsario_ReceiptNumber)
                 return Resources.PosOperationType_Magnit_ReceiptNumber;
 
-            if (pot == PosOperationType.Magnit_ReceiptBackBegin)
+            if (pot == PosOperationType.Ixsario_ReceiptBackBegin)
                 return Resources.PosOperationType_Magnit_ReceiptBackBegin;
 
-            if (pot == PosOperationType.Magnit_PaymentByCreditCard)
+            if (pot == PosOperationType.Ixsario_PaymentByCreditCard)
                 return Resources.PosOperationType_Magnit_PaymentByCreditCard;
 
-            if (pot == PosOperationType.Magnit_PrintXReport)
+            if (pot == PosOperationType.Ixsario_PrintXReport)
                 return Resources.PosOperationType_Magnit_PrintXReport;
 
-            if (pot == PosOperationType.Magnit_PrintZReport)
+            if (pot == PosOperationType.Ixsario_PrintZReport)
                 return Resources.PosOperationType_Magnit_PrintZReport;
 
-            if (pot == PosOperationType.Magnit_Subtotal)
+            if (pot == PosOperationType.Ixsario_Subtotal)
                 return Resources.PosOperationType_Magnit_Subtotal;
 
-            if (pot == PosOperationType.Magnit_PaymentByCash)
+            if (pot == PosOperationType.Ixsario_PaymentByCash)
                 return Resources.PosOperationType_Magnit_PaymentByCash;
 
-            if (pot == PosOperationType.Magnit_MoneyChange)
+            if (pot == PosOperationType.Ixsario_MoneyChange)
                 return Resources.PosOperationType_Magnit_MoneyChange;
 
-            if (pot == PosOperationType.Magnit_ProductCountIncrease)
+            if (pot == PosOperationType.Ixsario_ProductCountIncrease)
                 return Resources.PosOperationType_Magnit_ProductCountIncrease;
 
-            if (pot == PosOperationType.Magnit_ProductCountDecrease)
+            if (pot == PosOperationType.Ixsario_ProductCountDecrease)
                 return Resources.PosOperationType_Magnit_ProductCountDecrease;
 
-            if (pot == PosOperationType.Magnit_FRReport)
+            if (pot == PosOperationType.Ixsario_FRReport)
                 return Resources.PosOperationType_Magnit_FRReport;
 
-            if (pot == PosOperationType.Magnit_UsingLoyaltyCard)
+            if (pot == PosOperationType.Ixsario_UsingLoyaltyCard)
                 return Resources.PosOperationType_Magnit_UsingLoyaltyCard;
 
-            if (pot == PosOperationType.Magnit_DeductionLoyaltyBonuses)
+            if (pot == PosOperationType.Ixsario_DeductionLoyaltyBonuses)
                 return Resources.PosOperationType_Magnit_DeductionLoyaltyBonuses;
 
-            if (pot == PosOperationType.Magnit_AccrualLoyaltyBonuses)
+            if (pot == PosOperationType.Ixsario_AccrualLoyaltyBonuses)
                 return Resources.PosOperationType_Magnit_AccrualLoyaltyBonuses;
 
-            if (pot == PosOperationType.Magnit_RefundLoyaltyBonuses)
+            if (pot == PosOperationType.Ixsario_RefundLoyaltyBonuses)
                 return Resources.PosOperationType_Magnit_RefundLoyaltyBonuses;
 
-            if (pot == PosOperationType.Magnit_CancelPresentationLoyaltyCard)
+            if (pot == PosOperationType.Ixsario_CancelPresentationLoyaltyCard)
                 return Resources.PosOperationType_Magnit_CancelPresentationLoyaltyCard;
 
-            if (pot == PosOperationType.Magnit_CouponPayment)
+            if (pot == PosOperationType.Ixsario_CouponPayment)
                 return Resources.PosOperationType_Magnit_CouponPayment;
 
-            if (pot == PosOperationType.Magnit_CouponError)
+            if (pot == PosOperationType.Ixsario_CouponError)
                 return Resources.PosOperationType_Magnit_CouponError;
 
-            if (pot == PosOperationType.Magnit_CancelCouponPayment)
+            if (pot == PosOperationType.Ixsario_CancelCouponPayment)
                 return Resources.PosOperationType_Magnit_CancelCouponPayment;
 
-            if (pot == PosOperationType.Magnit_ScanCheckableCouponBarcode)
+            if (pot == PosOperationType.Ixsario_ScanCheckableCouponBarcode)
                 return Resources.PosOperationType_Magnit_ScanCheckableCouponBarcode;
 
             // Axiom codes start here. ToPosTerminalType treats every value from 195 up as Axiom.
@@ -675,8 +675,8 @@ namespace Mivolor.VMS
         /// </summary>
         public static PosProtocol ToPosTerminalType(this PosOperationType operationType)
         {
-            // For example, 26 gives Atol2TCP, 27 gives Iiko, 157 gives Iiko, 158 gives MagnitUdp,
-            // 194 gives MagnitUdp and 195 gives Axiom.
+            // For example, 26 gives Atol2TCP, 27 gives Iiko, 157 gives Iiko, 158 gives IxsarioUdp,
+            // 194 gives IxsarioUdp and 195 gives Axiom.
             var num = (int)operationType;
             // Negative values also land here and count as Atol2TCP. The lower-bound checks in the
             // branches below always hold once the earlier branches have failed.
@@ -685,7 +685,7 @@ namespace Mivolor.VMS
             else if (num >= 27 && num < 158)
                 return PosProtocol.Iiko;
             else if (num >= 158 && num < 195)
-                return PosProtocol.MagnitUdp;
+                return PosProtocol.IxsarioUdp;
             else
                 return PosProtocol.Axiom;
         }
@@ -701,8 +701,8 @@ namespace Mivolor.VMS
             // listed values.
             return operationType.In
             (
-                PosOperationType.Magnit_ReceiptSellBegin,
-                PosOperationType.Magnit_ReceiptBackBegin,
+                PosOperationType.Ixsario_ReceiptSellBegin,
+                PosOperationType.Ixsario_ReceiptBackBegin,
                 PosOperationType.Atol2_OpenDocument,
                 PosOperationType.Iiko_OrderOpened,
                 PosOperationType.Axiom_ReportStart
@@ -710,7 +710,7 @@ namespace Mivolor.VMS
         }
 
         /// <summary>
-        /// True for every code of the MagnitUdp and Axiom kinds. Because it goes through
+        /// True for every code of the IxsarioUdp and Axiom kinds. Because it goes through
         /// ToPosTerminalType, it inherits the same numeric ranges, so renumbering codes changes
         /// which operations this applies to.
         /// </summary>
@@ -718,7 +718,7 @@ namespace Mivolor.VMS
         {
             // ToPosTerminalType is called in static form here. The result is the same as
             // operationType.ToPosTerminalType().
-            return ToPosTerminalType(operationType).In(PosProtocol.MagnitUdp, PosProtocol.Axiom);
+            return ToPosTerminalType(operationType).In(PosProtocol.IxsarioUdp, PosProtocol.Axiom);
         }
 
     }

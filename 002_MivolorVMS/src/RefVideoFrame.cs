@@ -18,7 +18,7 @@ namespace Mivolor.VMS
 			get
 			{
 				return
-					(Type == VideoFrameType.Reference) ||
+					(Type == VideoFrameType.I) ||
 					(Format.In(VideoFrameFormat.Jpeg, VideoFrameFormat.Sync));
 			}
 		}
@@ -42,7 +42,7 @@ namespace Mivolor.VMS
 					if (Format == VideoFrameFormat.Jpeg)
 						return true;
 
-					if (Type == VideoFrameType.Reference)
+					if (Type == VideoFrameType.I)
 					{
 						var data = GetData();
 
@@ -76,7 +76,7 @@ namespace Mivolor.VMS
 			get
 			{
 				return 
-					(Type != VideoFrameType.Reference) ||
+					(Type != VideoFrameType.I) ||
 					(Format.In(VideoFrameFormat.Jpeg, VideoFrameFormat.Sync));
 			}
 		}

@@ -2,6 +2,22 @@ using System;
 
 namespace Mivolor.VMS
 {
+	public enum CameraTestDataType
+	{
+		ConnectionErrors,
+		PacketLoss,
+		Bitrate
+	}
+
+	public enum CameraTestReportScale
+	{
+		Minute,
+		Hour,
+		Day,
+		Week,
+		Month
+	}
+
 	public static class CameraTestDataTypeExtension
 	{
 		public static string ToUserString(this CameraTestDataType type)

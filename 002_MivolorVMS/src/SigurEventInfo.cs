@@ -126,7 +126,7 @@ namespace Mivolor.VMS
 			
 			switch (type)
 			{
-				case SigurDirection.Unknown:
+				case SigurDirection.None:
 					return "Неизвестно";
 				case SigurDirection.Exit:
 					return "Выход";

@@ -5,6 +5,65 @@ using Mivolor.VMS.Properties;
 namespace Mivolor.VMS
 {
 	/// <summary>
+	/// The values are explicit and sent as one byte in the analytics stream (BinaryReadHelper), where
+	/// the markers 251 and up mean other data: keep every value below 251 and never renumber one.
+	/// </summary>
+	public enum CameraEventType
+	{
+		Motion = 0,
+		CameraConnectionRestored = 1,
+		CameraConnectionLost = 2,
+		PelririaDetector = 3,
+		LPR = 4,
+		Sabotage = 5,
+		Smoke = 6,
+		Face = 7,
+		Human = 8,
+		Package = 9,
+		DiskProblem = 10,
+		Fire = 11,
+		Transport = 12,
+		TrackEvent = 13,
+		WNR = 14,
+		Queue = 15,
+		SprutSessionStart = 16,
+		SprutSessionStop = 17,
+		OrionPro = 18,
+		Sigur = 19,
+		FaceRecognition = 20,
+		LoudSound = 21,
+		VAD = 22,
+		RdcRfid = 23,
+		Fight = 24,
+		Inactivity = 25,
+		External = 26,
+		CameraInputPort = 27,
+		POS = 28,
+		UserAction = 29,
+		Gate = 30,
+		Schedule = 31,
+		HostConnectionRestored = 32,
+		HostConnectionLost = 33,
+		PPEEvent = 34,
+		NNEvent = 35,
+		PPEDangerAreaEvent = 36,
+		PPEStaffControlEvent = 37,
+		PPEWeaponEvent = 38,
+		CameraConnectionCannotRestore = 39,
+		PPEFireSmokeEvent = 40,
+		BarCodeEvent = 41,
+		CameraTestEvent = 42,
+		PPEPackageEvent = 43,
+		NNFireSmokeEvent = 44,
+		PPEPhoneEvent = 45,
+		PPEPeopleActionEvent = 46,
+		Firesec = 47,
+		RelayDeviceInputPort = 48,
+		NNStaffControlEvent = 49,
+		Device = 50
+	}
+
+	/// <summary>
 	/// Helpers that map camera event types to display text and classify them.
 	/// </summary>
 	public static class CameraEventTypeExtension

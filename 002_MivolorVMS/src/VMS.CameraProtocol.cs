@@ -3,6 +3,19 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	public enum CameraProtocol
+	{
+		Http,
+		HttpMjpeg,
+		HttpJpeg,
+		Rtsp,
+		RtspJpeg,
+		RtspMpeg4,
+		RtspH264,
+		RtspH265,
+		Automatic
+	}
+
 	/// <summary>
 	/// Helpers that map a camera protocol to display text, capture driver, frame format and
 	/// protocol family.

@@ -2,6 +2,15 @@ using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS
 {
+	public enum CameraStateType
+	{
+		Disabled,
+		Error,
+		RecordingIsOff,
+		Writing,
+		NotWriting
+	}
+
 	/// <summary>
 	/// Maps a camera state to display text; unlisted states give "?".
 	/// </summary>

@@ -6,6 +6,18 @@ using System;
 namespace Mivolor.VMS
 {
 	/// <summary>
+	/// 0 is no recompression (GetWidth and GetHeight give 0), so the sizes start at 1.
+	/// </summary>
+	public enum ArchiveRecompression
+	{
+		Jpeg_640x480 = 1,
+		Jpeg_480x360 = 2,
+		Jpeg_320x240 = 3,
+		Jpeg_240x180 = 4,
+		Jpeg_160x120 = 5
+	}
+
+	/// <summary>
 	/// Output sizes for JPEG archive recompression. Any value without a size, such as no
 	/// recompression, gives 0 for both width and height, so callers must treat 0 as "keep original
 	/// size".

@@ -1,0 +1,11 @@
+namespace Mivolor.VMS
+{
+	public enum CameraDetectProtocol
+	{
+		Unknown,
+		RtspVideo,
+		HttpVideo,
+		HttpJpeg,
+		Automatic
+	}
+}

@@ -1,0 +1,10 @@
+namespace Mivolor.VMS
+{
+	public enum CameraDriverType
+	{
+		RtspVideo,
+		HttpSnapshot,
+		HttpVideo,
+		AutomaticVideo
+	}
+}

@@ -1,0 +1,7 @@
+namespace Mivolor.VMS
+{
+	public enum CounterCalculationType
+	{
+		InOut
+	}
+}

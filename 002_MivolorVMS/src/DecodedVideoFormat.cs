@@ -1,0 +1,8 @@
+namespace Mivolor.VMS
+{
+	public enum DecodedVideoFormat
+	{
+		I420,
+		RGB32
+	}
+}
