@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Mivolor.VMS.Collections.Generic;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

@@ -317,8 +317,9 @@ namespace Mivolor.VMS
 		private static void PrepareConsole()
 		{
 			// Attaches to the parent process console when there is one, and otherwise opens a new
-			// console.
-			if( GlobalAppFlags.DebugToConsole )
+			// console. Only Windows has these console calls; elsewhere the output already goes to
+			// the process console.
+			if( GlobalAppFlags.DebugToConsole && !PlatformHelper.IsRunningOnLinux )
 				if( !Win32.AttachConsole( -1 ) )
 					Win32.AllocConsole();
 		}
@@ -328,7 +329,7 @@ namespace Mivolor.VMS
 		//
 		// Instance
 
-		public DebugLog( string sourceName, string subSourceName, string subSubSourceName = null, bool splitSourcesByDirectories = false )
+		public DebugLog( string sourceName, string subSourceName = null, string subSubSourceName = null, bool splitSourcesByDirectories = false )
 		{
 			_sourceName = sourceName;
 			_subSourceName = subSourceName;

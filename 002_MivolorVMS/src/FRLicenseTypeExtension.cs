@@ -56,7 +56,7 @@ namespace Mivolor.VMS
 		/// licence. MaskDetection needs any licence except FaceDetection. Otherwise the licence
 		/// must equal the mode.
 		/// </summary>
-		public static bool CheckSupport(FRLicenseType license, FRLicenseType requestedMode)
+		public static bool CheckSupport(this FRLicenseType license, FRLicenseType requestedMode)
 		{
 			if (license == FRLicenseType.Recognition)
 			{

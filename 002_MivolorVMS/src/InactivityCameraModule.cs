@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Mivolor.VMS.Collections.Generic;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

@@ -665,7 +665,7 @@ namespace Mivolor.VMS
             return null;
         }
 
-        public static bool ElapcedOrNotSetMs(DateTime eventTime, int milliseconds)
+        public static bool ElapcedOrNotSetMs(this DateTime eventTime, int milliseconds)
         {
             return eventTime == DateTime.MinValue || (DateTime.Now - eventTime).TotalMilliseconds >= milliseconds;
         }

@@ -11,7 +11,7 @@ namespace Mivolor.VMS
 	/// length limit (128, or 1024 for Description).
 	/// </summary>
 	[Serializable]
-	public class LPROwner: BaseObject
+	public class LPROwner: BaseObject, INamedObject
 	{
 		private string _firstName = String.Empty;
 		private string _familyName = String.Empty;

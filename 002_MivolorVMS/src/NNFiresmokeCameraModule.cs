@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.Serialization;
-using Mivolor.VMS.Collections;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

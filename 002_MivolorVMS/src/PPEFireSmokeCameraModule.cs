@@ -1,5 +1,4 @@
 using System;
-using Mivolor.VMS.Collections;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

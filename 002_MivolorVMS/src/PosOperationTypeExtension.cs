@@ -1,5 +1,4 @@
 using Mivolor.VMS.Properties;
-using Mivolor.VMS.ExtensionMethods;
 using System;
 
 namespace Mivolor.VMS

@@ -1,5 +1,4 @@
 using System;
-using Mivolor.VMS.Config;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

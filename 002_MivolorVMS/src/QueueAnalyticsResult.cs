@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Mivolor.VMS.Collections.Generic;
 using System.Drawing;
 
 namespace Mivolor.VMS

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
-using Mivolor.VMS.Collections.Generic;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mivolor.VMS.Collections.Generic;
 
 namespace Mivolor.VMS
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mivolor.VMS.Core.Extensions;
 using Mivolor.VMS.Properties;
 
 namespace Mivolor.VMS

@@ -214,7 +214,7 @@ namespace Mivolor.VMS
 		/// The list must hold every ID above; a GUID missing from it will not be recognized as a
 		/// role even if ToId returns it.
 		/// </summary>
-		public static bool IsRoleId(Guid roleId)
+		public static bool IsRoleId(this Guid roleId)
 		{
 			return roleId.In(ADMINISTRATION_ID,
 				ARCHIVE_TOOL_USAGE_ID,

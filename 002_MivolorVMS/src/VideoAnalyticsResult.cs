@@ -840,61 +840,61 @@ namespace Mivolor.VMS
             switch (eventType)
             {
                 case CameraEventType.Motion:
-                    return MotionEventInfos.Convert();
+                    return MotionEventInfos.Convert<CameraEventInfo>();
 
                 case CameraEventType.LPR:
                     return new List<CameraEventInfo> { LPRData };
 
                 case CameraEventType.FaceRecognition:
-                    return FRData.Convert();
+                    return FRData.Convert<CameraEventInfo>();
 
                 case CameraEventType.NNEvent:
-                    return NNData == null ? new List<CameraEventInfo>() : NNData.Events.Convert();
+                    return NNData == null ? new List<CameraEventInfo>() : NNData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.NNFireSmokeEvent:
-                    return NNFireSmokeData == null ? new List<CameraEventInfo>() : NNFireSmokeData.Events.Convert();
+                    return NNFireSmokeData == null ? new List<CameraEventInfo>() : NNFireSmokeData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.NNStaffControlEvent:
-                    return NNStaffControlData == null ? new List<CameraEventInfo>() : NNStaffControlData.Events.Convert();
+                    return NNStaffControlData == null ? new List<CameraEventInfo>() : NNStaffControlData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEEvent:
-                    return PPEData == null ? new List<CameraEventInfo>() : PPEData.Events.Convert();
+                    return PPEData == null ? new List<CameraEventInfo>() : PPEData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEDangerAreaEvent:
-                    return PPEDangerAreaData == null ? new List<CameraEventInfo>() : PPEDangerAreaData.Events.Convert();
+                    return PPEDangerAreaData == null ? new List<CameraEventInfo>() : PPEDangerAreaData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEStaffControlEvent:
-                    return PPEStaffControlData == null ? new List<CameraEventInfo>() : PPEStaffControlData.Events.Convert();
+                    return PPEStaffControlData == null ? new List<CameraEventInfo>() : PPEStaffControlData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEWeaponEvent:
-                    return PPEWeaponData == null ? new List<CameraEventInfo>() : PPEWeaponData.Events.Convert();
+                    return PPEWeaponData == null ? new List<CameraEventInfo>() : PPEWeaponData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEFireSmokeEvent:
-                    return PPEFireSmokeData == null ? new List<CameraEventInfo>() : PPEFireSmokeData.Events.Convert();
+                    return PPEFireSmokeData == null ? new List<CameraEventInfo>() : PPEFireSmokeData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEPackageEvent:
-                    return PPEPackageData == null ? new List<CameraEventInfo>() : PPEPackageData.Events.Convert();
+                    return PPEPackageData == null ? new List<CameraEventInfo>() : PPEPackageData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEPhoneEvent:
-                    return PPEPhoneData == null ? new List<CameraEventInfo>() : PPEPhoneData.Events.Convert();
+                    return PPEPhoneData == null ? new List<CameraEventInfo>() : PPEPhoneData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.PPEPeopleActionEvent:
-                    return PPEPeopleActionData == null ? new List<CameraEventInfo>() : PPEPeopleActionData.Events.Convert();
+                    return PPEPeopleActionData == null ? new List<CameraEventInfo>() : PPEPeopleActionData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.BarCodeEvent:
-                    return BarCodeData == null ? new List<CameraEventInfo>() : BarCodeData.Events.Convert();
+                    return BarCodeData == null ? new List<CameraEventInfo>() : BarCodeData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.WNR:
                     return new List<CameraEventInfo> { WNRData };
 
 				case CameraEventType.TrackEvent:
-					return TrackData == null ? new List<CameraEventInfo>() : TrackData.Events.Convert();
+					return TrackData == null ? new List<CameraEventInfo>() : TrackData.Events.Convert<CameraEventInfo>();
 
                 case CameraEventType.Inactivity:
-                    return InactivityData.Convert();
+                    return InactivityData.Convert<CameraEventInfo>();
 
                 case CameraEventType.Queue:
-					return QueueData == null ? new List<CameraEventInfo>() : QueueData.GetEvents().Convert();
+					return QueueData == null ? new List<CameraEventInfo>() : QueueData.GetEvents().Convert<CameraEventInfo>();
 
                case CameraEventType.Package:
                     // All package rectangles go into a single RectsEventInfo, built on a copy so
@@ -908,7 +908,7 @@ namespace Mivolor.VMS
                 case CameraEventType.External:
 					// Events from every external result are flattened into one list, in the order
 					// of ExternalAnalyticsData.
-					return ExternalAnalyticsData.SelectMany(d => d.Events.Convert()).ToList();
+					return ExternalAnalyticsData.SelectMany(d => d.Events.Convert<CameraEventInfo>()).ToList();
 
                 default:
                     // Face, Transport and Fight fall through to here. Only the rectangle with the

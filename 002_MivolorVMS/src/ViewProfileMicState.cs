@@ -1,5 +1,4 @@
 using System;
-using Mivolor.VMS.Config;
 using System.Runtime.Serialization;
 using Mivolor.VMS.Properties;
 

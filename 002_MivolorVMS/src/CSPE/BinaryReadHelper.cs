@@ -879,10 +879,11 @@ namespace Mivolor.VMS.CSPE
             StringBuilder result = new StringBuilder();
 
             Int32 nCount = 0; // Carriage return & line feed at the end of a header.
+            Byte[] oneByte = new Byte[1];
 
             while (nCount < 2)
             {
-                Int32 b = (await stream.ReadByteAsync(CancellationToken.None)); // Read and increase the position.
+                Int32 b = (await stream.ReadAsync(oneByte, 0, 1, CancellationToken.None)) == 1 ? oneByte[0] : -1; // Read and increase the position.
 
                 if (b == -1)
                     throw new InvalidDataException(Properties.Resources.BinaryReadHelper_InvalidHeader);
