@@ -1,0 +1,111 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Threading.Tasks;
+using Mivolor.VMS;
+using Mivolor.VMS.AsyncBinaryReaderWriter;
+using Mivolor.VMS.CSPE;
+using Xunit;
+
+namespace Mivolor.Tests
+{
+	public class BinaryReadHelperTests
+	{
+		static readonly Guid CameraId = Guid.NewGuid();
+		static readonly DateTime Time = new DateTime( 2024, 5, 6, 7, 8, 9, DateTimeKind.Utc );
+
+		static byte[] Packet( Constants.Marker marker, Action<BinaryWriter> body )
+		{
+			var content = new MemoryStream();
+			var writer = new BinaryWriter( content );
+			writer.Write( (byte)marker );
+			body( writer );
+			writer.Flush();
+			byte[] header = Encoding.ASCII.GetBytes( "HTTP/1.1 200 OK\r\nContent-Length: " + content.Length + "\r\n\r\n" );
+			return Combine( header, content.ToArray() );
+		}
+
+		static byte[] Combine( params byte[][] parts )
+		{
+			var all = new MemoryStream();
+			foreach( byte[] part in parts )
+				all.Write( part, 0, part.Length );
+			return all.ToArray();
+		}
+
+		static void WriteRect( BinaryWriter writer, RectangleF rect )
+		{
+			writer.Write( rect.X ); writer.Write( rect.Y ); writer.Write( rect.Width ); writer.Write( rect.Height );
+		}
+
+		static byte[] AnalyticsPacket()
+		{
+			return Packet( Constants.Marker.Analytics, w =>
+			{
+				w.Write( CameraId.ToByteArray() );
+				w.Write( BitConverter.GetBytes( Time.ToBinary() ) );
+				w.Write( (byte)1 );
+				w.Write( (byte)CameraEventType.Face );
+				WriteRect( w, new RectangleF( 1, 2, 3, 4 ) );
+				w.Write( (byte)CameraEventType.Sabotage );
+				w.Write( (byte)CameraEventType.Motion );
+				WriteRect( w, new RectangleF( 5, 6, 7, 8 ) );
+				w.Write( 42UL );
+				w.Write( (byte)255 );
+			} );
+		}
+
+		static byte[] Stream()
+		{
+			byte[] error = Encoding.UTF8.GetBytes( "failure" );
+			return Combine(
+				AnalyticsPacket(),
+				Packet( Constants.Marker.SerializedData, w => w.Write( Kernel.SerializeObject( "payload" ) ) ),
+				Packet( Constants.Marker.Error, w => { w.Write( (ushort)error.Length ); w.Write( error ); } ),
+				Encoding.ASCII.GetBytes( "HTTP/1.1 200 OK\r\nContent-Length: 0\r\n\r\n" ),
+				Packet( Constants.Marker.StreamEnd, w => { } ) );
+		}
+
+		static void AssertPackets( Func<DataPacket> next )
+		{
+			DataPacket analytics = next();
+			Assert.Equal( Constants.Marker.Analytics, analytics.Marker );
+			var result = (VideoAnalyticsResult)analytics.Data;
+			Assert.Equal( CameraId, result.CameraID );
+			Assert.Equal( Time, result.Time );
+			Assert.True( result.IsKeyFrame );
+			Assert.True( result.IsSabotage );
+			Assert.Equal( new RectangleF( 1, 2, 3, 4 ), Assert.Single( result.FaceData ) );
+			CameraMotionRect motion = Assert.Single( result.MotionData );
+			Assert.Equal( new RectangleF( 5, 6, 7, 8 ), motion.Rect );
+			Assert.Equal( 42UL, motion.Hash );
+
+			Assert.Equal( "payload", next().Data );
+			DataPacket error = next();
+			Assert.Equal( Constants.Marker.Error, error.Marker );
+			Assert.Equal( "failure", error.Data );
+			Assert.Equal( Constants.Marker.KeepAlive, next().Marker );
+			Assert.Equal( Constants.Marker.StreamEnd, next().Marker );
+		}
+
+		[Fact]
+		public void SyncReadGivesEachPacketAndCameraEventTypesSurviveTheWireByte()
+		{
+			var reader = new BinaryReader( new MemoryStream( Stream() ) );
+			AssertPackets( () => BinaryReadHelper.ReadPacket( reader, new Version( 9, 9 ), false ) );
+		}
+
+		[Fact]
+		public void AsyncReadGivesTheSameAsSyncAndAShortStreamThrows()
+		{
+			var reader = new AsyncBinaryReader( new MemoryStream( Stream() ) );
+			AssertPackets( () => BinaryReadHelper.ReadPacketAsync( reader, new Version( 9, 9 ), false ).GetAwaiter().GetResult() );
+
+			byte[] truncated = AnalyticsPacket();
+			Array.Resize( ref truncated, truncated.Length - 3 );
+			var shortReader = new AsyncBinaryReader( new MemoryStream( truncated ) );
+			Assert.ThrowsAsync<EndOfStreamException>( () => BinaryReadHelper.ReadPacketAsync( shortReader, new Version( 9, 9 ), false ) ).GetAwaiter().GetResult();
+		}
+	}
+}
