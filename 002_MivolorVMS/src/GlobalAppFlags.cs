@@ -290,6 +290,10 @@ namespace Mivolor.VMS
 		public static readonly int TwoWayAudioDriverCacheSize;
 		public static readonly bool AddUserNameWhenExportingFromMobile;
 		public static readonly Color? PPEInactiveZoneColor;
+		/// <summary>
+		/// The relay server TelegramAPI reaches the Telegram bot through.
+		/// </summary>
+		public static string TelegramRelayAddress;
 
 		/// <summary>
 		/// This runs once, on first access to the class. Each extractor swallows its own failures,
@@ -538,6 +542,9 @@ namespace Mivolor.VMS
 			// With false as the default, this behaves like the plain presence form.
 			AddUserNameWhenExportingFromMobile = ExtractBoolValue(flagsFileText, "+AddUserNameWhenExportingFromMobile", false);
 			PPEInactiveZoneColor = ExtractColorValue(flagsFileText, "+PPEInactiveZoneColor=");
+			TelegramRelayAddress = ExtractStringValue(flagsFileText, "+TelegramRelayAddress=");
+			if (string.IsNullOrWhiteSpace(TelegramRelayAddress))
+				TelegramRelayAddress = "https://cloud.bot-relay.example:8443";
 		}
 
 		public static bool IsLogEnabled() => _logDescs.Count > 0;

@@ -18,8 +18,8 @@ namespace Mivolor.VMS
 	{
 		#region Constants
 
-		// Адрес API telegram-бота
-		private const string ADDRESS = "https://cloud.bot-relay.example:8443";
+		// Адрес API telegram-бота (+TelegramRelayAddress= в файле флагов)
+		private static string ADDRESS => GlobalAppFlags.TelegramRelayAddress;
 
 		// Таймаут в миллисекундах
 		private const int TIMEOUT_MS = 30000;

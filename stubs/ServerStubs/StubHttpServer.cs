@@ -1,5 +1,6 @@
-// Shared HTTP listening of the stand-in servers in this folder (VideoServerStub): an HttpListener
-// on 127.0.0.1 and the port given, each request served on the thread pool.
+// Shared HTTP listening of the stand-in servers in this folder (VideoServerStub,
+// TelegramRelayStub): an HttpListener on 127.0.0.1 and the port given, each request served on the
+// thread pool.
 
 using System;
 using System.Globalization;
@@ -72,6 +73,8 @@ namespace ServerStubs
 		{
 			try
 			{
+				// Each answer closes its connection, so no client sends on one the server has let go.
+				context.Response.KeepAlive = false;
 				Process(context);
 			}
 			catch (Exception ex)
