@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using Mivolor.Queue;
+using Mivolor.VMS;
+using Xunit;
+
+namespace Mivolor.Tests
+{
+	// QueueFactory is static: each test sets the state it needs (Initialize or Free) itself, and
+	// the tests of one class never run at the same time.
+	public class QueueTests
+	{
+		/// <summary>
+		/// Zone 1 is the left half, zone 2 the right half of the upper two thirds of the frame
+		/// (percent); every frame is counted at once; more than 2 heads make a queue.
+		/// </summary>
+		private static QueueCameraModule CreateModule()
+		{
+			return new QueueCameraModule
+			{
+				DetectionPeriodMs = 0,
+				AveragingPeriodSec = 0,
+				MaxHumanCount = 2,
+				Zones = new List<QueueZone>
+				{
+					new QueueZone { Index = 1, Points = new List<PointF> { new PointF( 0, 0 ), new PointF( 50, 0 ), new PointF( 50, 66 ), new PointF( 0, 66 ) } },
+					new QueueZone { Index = 2, Points = new List<PointF> { new PointF( 50, 0 ), new PointF( 100, 0 ), new PointF( 100, 66 ), new PointF( 50, 66 ) } },
+				},
+			};
+		}
+
+		/// <summary>
+		/// A 320x240 light frame with a dark disc of diameter 20 around each centre.
+		/// </summary>
+		private static Bitmap DrawHeads( params Point[] centres )
+		{
+			Bitmap bitmap = new Bitmap( 320, 240, PixelFormat.Format24bppRgb );
+			using( Graphics g = Graphics.FromImage( bitmap ) )
+			{
+				g.Clear( Color.WhiteSmoke );
+				foreach( Point c in centres )
+				{
+					g.FillEllipse( Brushes.Black, c.X - 10, c.Y - 10, 20, 20 );
+				}
+			}
+			return bitmap;
+		}
+
+		[Fact]
+		public void HeadsAreCountedInTheirZoneAndQueueIsAboveMaxHumanCount()
+		{
+			QueueFactory.Initialize( Kernel.GetVersion() );
+
+			// Three heads in zone 1, one in zone 2, one below both zones.
+			using( IQueueDetector detector = QueueFactory.CreateDetector( CreateModule() ) )
+			using( Bitmap frame = DrawHeads( new Point( 40, 40 ), new Point( 100, 60 ), new Point( 60, 120 ), new Point( 240, 80 ), new Point( 160, 210 ) ) )
+			{
+				detector.PerformBitmapAnalysis( frame, DateTime.Now );
+				QueueAnalyticsResult result = detector.GetResult();
+
+				Assert.Equal( 2, result.ZoneStates.Count );
+				Assert.Equal( new object[] { 1, 3, true }, new object[] { result.ZoneStates[ 0 ].ZoneIndex, result.ZoneStates[ 0 ].QueueLength, result.ZoneStates[ 0 ].IsQueue } );
+				Assert.Equal( new object[] { 2, 1, false }, new object[] { result.ZoneStates[ 1 ].ZoneIndex, result.ZoneStates[ 1 ].QueueLength, result.ZoneStates[ 1 ].IsQueue } );
+
+				// Boxes of the counted heads in percent of the frame; the zone 2 head is last.
+				Assert.Equal( 4, result.Rects.Count );
+				RectangleF head = result.Rects[ 3 ];
+				Assert.InRange( head.X, 70, 73 );
+				Assert.InRange( head.Y, 28, 30.5 );
+				Assert.InRange( head.Width, 5.5, 7 );
+				Assert.InRange( head.Height, 7.5, 9 );
+			}
+		}
+
+		[Fact]
+		public void UnsupportedPixelFormatIsRefused()
+		{
+			QueueFactory.Initialize( Kernel.GetVersion() );
+
+			using( IQueueDetector detector = QueueFactory.CreateDetector( CreateModule() ) )
+			using( Bitmap frame = new Bitmap( 320, 240, PixelFormat.Format8bppIndexed ) )
+			{
+				Assert.Throws<InvalidOperationException>( () => detector.PerformBitmapAnalysis( frame, DateTime.Now ) );
+			}
+		}
+
+		[Fact]
+		public void FactoryNotInitializedRefusesToCreateDetector()
+		{
+			QueueFactory.Free();
+			Assert.Throws<ApplicationException>( () => QueueFactory.CreateDetector( CreateModule() ) );
+
+			QueueFactory.Initialize( Kernel.GetVersion() );
+			QueueFactory.CreateDetector( CreateModule() ).Dispose();
+
+			QueueFactory.Free();
+			Assert.Throws<ApplicationException>( () => QueueFactory.CreateDetector( CreateModule() ) );
+		}
+	}
+}
