@@ -16,9 +16,6 @@ namespace Mivolor.VMS
 		private const int RTLD_NOW = 2;
 		private const int RTLD_GLOBAL = 0x100;
 
-		[DllImport("kernel32", SetLastError = true, CharSet = CharSet.Unicode)]
-		private static extern IntPtr LoadLibrary(string fileName);
-
 		[DllImport("libdl.so.2")]
 		private static extern IntPtr dlopen(string fileName, int flags);
 
@@ -57,7 +54,7 @@ namespace Mivolor.VMS
 			}
 			else
 			{
-				if (LoadLibrary(path) == IntPtr.Zero)
+				if (Win32.LoadLibrary(path) == IntPtr.Zero)
 					throw new DllNotFoundException("Cannot load module " + path + ".", new Win32Exception(Marshal.GetLastWin32Error()));
 			}
 		}

@@ -1,9 +1,10 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Mivolor.VMS
 {
 	/// <summary>
-	/// The kernel32 console calls DebugLog makes on Windows.
+	/// The kernel32 calls made on Windows: console (DebugLog), library loading (LibraryModule).
 	/// </summary>
 	public static class Win32
 	{
@@ -18,5 +19,11 @@ namespace Mivolor.VMS
 		/// </summary>
 		[DllImport("kernel32.dll", SetLastError = true)]
 		public static extern bool AllocConsole();
+
+		/// <summary>
+		/// Loads a native library into the process; IntPtr.Zero on failure (see GetLastError).
+		/// </summary>
+		[DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+		public static extern IntPtr LoadLibrary(string fileName);
 	}
 }

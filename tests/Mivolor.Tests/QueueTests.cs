@@ -53,20 +53,20 @@ namespace Mivolor.Tests
 		{
 			QueueFactory.Initialize( Kernel.GetVersion() );
 
-			// Three heads in zone 1, one in zone 2, one below both zones.
+			// Three heads in zone 1, two (not more than MaxHumanCount) in zone 2, one below both zones.
 			using( IQueueDetector detector = QueueFactory.CreateDetector( CreateModule() ) )
-			using( Bitmap frame = DrawHeads( new Point( 40, 40 ), new Point( 100, 60 ), new Point( 60, 120 ), new Point( 240, 80 ), new Point( 160, 210 ) ) )
+			using( Bitmap frame = DrawHeads( new Point( 40, 40 ), new Point( 100, 60 ), new Point( 60, 120 ), new Point( 280, 40 ), new Point( 240, 80 ), new Point( 160, 210 ) ) )
 			{
 				detector.PerformBitmapAnalysis( frame, DateTime.Now );
 				QueueAnalyticsResult result = detector.GetResult();
 
 				Assert.Equal( 2, result.ZoneStates.Count );
 				Assert.Equal( new object[] { 1, 3, true }, new object[] { result.ZoneStates[ 0 ].ZoneIndex, result.ZoneStates[ 0 ].QueueLength, result.ZoneStates[ 0 ].IsQueue } );
-				Assert.Equal( new object[] { 2, 1, false }, new object[] { result.ZoneStates[ 1 ].ZoneIndex, result.ZoneStates[ 1 ].QueueLength, result.ZoneStates[ 1 ].IsQueue } );
+				Assert.Equal( new object[] { 2, 2, false }, new object[] { result.ZoneStates[ 1 ].ZoneIndex, result.ZoneStates[ 1 ].QueueLength, result.ZoneStates[ 1 ].IsQueue } );
 
-				// Boxes of the counted heads in percent of the frame; the zone 2 head is last.
-				Assert.Equal( 4, result.Rects.Count );
-				RectangleF head = result.Rects[ 3 ];
+				// Boxes of the counted heads in percent of the frame; the head at (240, 80) is last.
+				Assert.Equal( 5, result.Rects.Count );
+				RectangleF head = result.Rects[ 4 ];
 				Assert.InRange( head.X, 70, 73 );
 				Assert.InRange( head.Y, 28, 30.5 );
 				Assert.InRange( head.Width, 5.5, 7 );
