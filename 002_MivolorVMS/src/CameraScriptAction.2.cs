@@ -202,7 +202,7 @@ namespace Mivolor.VMS
                 new CameraScriptVariableValue(CameraScriptVariableType.EventShortDesc, 
                     cameraEvent.Info != null ? cameraEvent.Info.GetShortUserDescription() : string.Empty),
                 new CameraScriptVariableValue(CameraScriptVariableType.EventLongDesc, 
-                    cameraEvent.Info != null ? cameraEvent.Info.GetShortUserDescription() : string.Empty),
+                    cameraEvent.Info != null ? cameraEvent.Info.GetLongUserDescription() : string.Empty),
                 new CameraScriptVariableValue(CameraScriptVariableType.CameraGroup, NamedObject.GetObjectName(cameraGroupOrNull)),
                 new CameraScriptVariableValue(CameraScriptVariableType.CameraName, NamedObject.GetObjectName(cameraOrNull)),
                 new CameraScriptVariableValue(CameraScriptVariableType.CameraID, BaseObject.GetObjectID(cameraOrNull).ToString()),

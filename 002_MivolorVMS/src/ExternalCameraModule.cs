@@ -59,7 +59,7 @@ namespace Mivolor.VMS
 		{
 			ExternalCameraModule item = obj as ExternalCameraModule;
 			return item != null && base.Equals(item) 
-                && object.Equals(_realModuleData, item._realModuleData);
+                && (_realModuleData == null || item._realModuleData == null ? _realModuleData == item._realModuleData : _realModuleData.AreItemsEqual(item._realModuleData));
 		}
 
 		public override int GetHashCode()
