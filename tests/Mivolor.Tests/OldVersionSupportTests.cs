@@ -43,9 +43,9 @@ namespace Mivolor.Tests
 			var before1998 = (CameraScript) OldVersionSupportHelper.ProcessScriptOperation( scriptOperation, new Version( 1, 9, 8, 0 ) ).Object;
 
 			Assert.NotNull( before2.Params );
-			Assert.Equal( new[] { CameraScriptActionType.SendSms, CameraScriptActionType.SendToMessenger }, before2.Actions.Select( a => a.Type ) );
+			Assert.Equal( new[] { CameraScriptActionType.SendSms, CameraScriptActionType.SendToMessenger }, before2.Actions.Select( a => a.Type ).ToArray() );
 			Assert.Null( before1998.Params );
-			Assert.Equal( new[] { CameraScriptActionType.SendSms }, before1998.Actions.Select( a => a.Type ) );
+			Assert.Equal( new[] { CameraScriptActionType.SendSms }, before1998.Actions.Select( a => a.Type ).ToArray() );
 			Assert.Equal( 3, script.Actions.Count );
 			Assert.NotNull( script.Params );
 		}
