@@ -34,9 +34,9 @@ namespace Mivolor.Tests
 		[Fact]
 		public void ActualRightsComeFromTheGroupChain()
 		{
-			// Operators may watch the yard live and use FR; the guard's own group takes the gates'
-			// archive too and denies the fence; the user adds nothing but a role.
-			var operators = new UserGroup { ID = Guid.NewGuid(), Rights = Rights( new AccessControlEntry( _yard.ID, AccessPermissions.LifeView ) ) };
+			// Operators may watch the yard and the fence live and use FR; the guards' group adds the
+			// gates' archive and denies the fence (the nearer entry wins); the user adds a role.
+			var operators = new UserGroup { ID = Guid.NewGuid(), Rights = Rights( new AccessControlEntry( _yard.ID, AccessPermissions.LifeView ), new AccessControlEntry( _fence.ID, AccessPermissions.LifeView ) ) };
 			operators.Rights.SetRole( SecurityRole.FR, true );
 			var guards = new UserGroup { ID = Guid.NewGuid(), GroupID = operators.ID,
 				Rights = Rights( new AccessControlEntry( _gates.ID, AccessPermissions.LifeView | AccessPermissions.ArchiveView ), new AccessControlEntry( _fence.ID, AccessPermissions.None ) ) };
