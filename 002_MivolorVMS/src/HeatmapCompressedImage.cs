@@ -121,7 +121,8 @@ namespace Mivolor.VMS
 
         /// <summary>
         /// Decodes into an 8bpp indexed buffer of Width*Height bytes. Output beyond that size is
-        /// dropped and any shortfall stays 0. Values stay in the quantised 0 to 16 range.
+        /// dropped and any shortfall stays 0. Values are restored from the quantised 0 to 16 range
+        /// to 0 to 255.
         /// </summary>
         public BitmapInfo ToBitmapInfo()
         {
@@ -150,7 +151,7 @@ namespace Mivolor.VMS
                             break;
                         }
 
-                        bitmapInfo.Data[curIdx] = ui8;
+                        bitmapInfo.Data[curIdx] = DecompressByte(ui8);
                         curIdx++;
                     }
                 }
@@ -164,7 +165,7 @@ namespace Mivolor.VMS
                     {
                         break;
                     }
-                    bitmapInfo.Data[curIdx] = ui8;
+                    bitmapInfo.Data[curIdx] = DecompressByte(ui8);
                     curIdx++;
                 }
             }
@@ -179,7 +180,7 @@ namespace Mivolor.VMS
 
         private static byte DecompressByte(byte bt)
         {
-            return (byte)Math.Round(bt / 16.0);
+            return (byte)Math.Min(bt * 16, byte.MaxValue);
         }
     }
 }
