@@ -317,10 +317,8 @@ namespace Mivolor.VMS
         {
             Vendor = model.Vendor;
             Model = model.Model;
-            // Capabilities is a value copy, but the Protocols list is shared with the source
-            // model, so changing it through one model changes the other.
             Capabilities = model.Capabilities;
-            Protocols = model.Protocols;
+            Protocols = new List<CameraProtocol>(model.Protocols);
             DefaultUserName = model.DefaultUserName;
             DefaultPassword = model.DefaultPassword;
             DefaultHttpPort = model.DefaultHttpPort;
@@ -523,8 +521,8 @@ namespace Mivolor.VMS
                 var currentModelLen = Kernel.CompareStrings(model, itemModelPrep);
 
                 // Candidates whose normalized vendor or model differs from the query by more than
-                // 10% of the query length are dropped. An empty vendor query divides by zero,
-                // which yields infinity or NaN as a double, not an exception.
+                // 10% of the query length are dropped. An empty vendor query leaves the vendor
+                // unchecked.
                 if (!CheckDiff(vendor, model, item, currentVendorLen, currentModelLen))
                 {
                     continue;
@@ -564,7 +562,7 @@ namespace Mivolor.VMS
             // Measures the unmatched part of the candidate relative to the query length. For
             // example, with candidate vendor length 10, a score of 9 and a query length of 10, the
             // result is 0.1, which passes.
-            var varDiff = (double)(PrepareForComparision(current.Vendor).Length - currentVendorLen) / vendor.Length;
+            var varDiff = vendor.Length == 0 ? 0 : (double)(PrepareForComparision(current.Vendor).Length - currentVendorLen) / vendor.Length;
             var modelDiff = (double)(PrepareForComparision(current.Model).Length - currentModelLen) / model.Length;
             return varDiff <= 0.1 && modelDiff <= 0.1;
         }
