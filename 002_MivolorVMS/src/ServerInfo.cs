@@ -234,9 +234,7 @@ namespace Mivolor.VMS
             IsFRReentranceMode = serverInfo.IsFRReentranceMode;
             IsFRPersonTrackingMode = serverInfo.IsFRPersonTrackingMode;
             IsFRPPEControlMode = serverInfo.IsFRPPEControlMode;
-            // PlatformID comes from the local platform, not from the source, so a clone can differ
-            // from the original and fail Equals.
-            PlatformID = PlatformHelper.PlatformID;
+            PlatformID = serverInfo.PlatformID;
             LifeViewStatsPeriodSec = serverInfo.LifeViewStatsPeriodSec;
             InteractiveDomeUseOldAlgorithm = serverInfo.InteractiveDomeUseOldAlgorithm;
         }
