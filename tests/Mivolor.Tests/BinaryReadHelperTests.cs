@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -13,6 +14,7 @@ namespace Mivolor.Tests
 	public class BinaryReadHelperTests
 	{
 		static readonly Guid CameraId = Guid.NewGuid();
+		const int PacketCount = 5;
 		static readonly DateTime Time = new DateTime( 2024, 5, 6, 7, 8, 9, DateTimeKind.Utc );
 
 		static byte[] Packet( Constants.Marker marker, Action<BinaryWriter> body )
@@ -67,8 +69,9 @@ namespace Mivolor.Tests
 				Packet( Constants.Marker.StreamEnd, w => { } ) );
 		}
 
-		static void AssertPackets( Func<DataPacket> next )
+		static void AssertPackets( Queue<DataPacket> packets )
 		{
+			Func<DataPacket> next = packets.Dequeue;
 			DataPacket analytics = next();
 			Assert.Equal( Constants.Marker.Analytics, analytics.Marker );
 			var result = (VideoAnalyticsResult)analytics.Data;
@@ -93,19 +96,25 @@ namespace Mivolor.Tests
 		public void SyncReadGivesEachPacketAndCameraEventTypesSurviveTheWireByte()
 		{
 			var reader = new BinaryReader( new MemoryStream( Stream() ) );
-			AssertPackets( () => BinaryReadHelper.ReadPacket( reader, new Version( 9, 9 ), false ) );
+			var packets = new Queue<DataPacket>();
+			for( int i = 0; i < PacketCount; i++ )
+				packets.Enqueue( BinaryReadHelper.ReadPacket( reader, new Version( 9, 9 ), false ) );
+			AssertPackets( packets );
 		}
 
 		[Fact]
-		public void AsyncReadGivesTheSameAsSyncAndAShortStreamThrows()
+		public async Task AsyncReadGivesTheSameAsSyncAndAShortStreamThrows()
 		{
 			var reader = new AsyncBinaryReader( new MemoryStream( Stream() ) );
-			AssertPackets( () => BinaryReadHelper.ReadPacketAsync( reader, new Version( 9, 9 ), false ).GetAwaiter().GetResult() );
+			var packets = new Queue<DataPacket>();
+			for( int i = 0; i < PacketCount; i++ )
+				packets.Enqueue( await BinaryReadHelper.ReadPacketAsync( reader, new Version( 9, 9 ), false ) );
+			AssertPackets( packets );
 
 			byte[] truncated = AnalyticsPacket();
 			Array.Resize( ref truncated, truncated.Length - 3 );
 			var shortReader = new AsyncBinaryReader( new MemoryStream( truncated ) );
-			Assert.ThrowsAsync<EndOfStreamException>( () => BinaryReadHelper.ReadPacketAsync( shortReader, new Version( 9, 9 ), false ) ).GetAwaiter().GetResult();
+			await Assert.ThrowsAsync<EndOfStreamException>( () => BinaryReadHelper.ReadPacketAsync( shortReader, new Version( 9, 9 ), false ) );
 		}
 	}
 }
