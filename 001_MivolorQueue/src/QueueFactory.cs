@@ -3,6 +3,7 @@ namespace Mivolor.Queue
     using System;
     using System.IO;
     using System.Reflection;
+    using System.Runtime.CompilerServices;
 
     using Mivolor.VMS;
 
@@ -117,7 +118,7 @@ namespace Mivolor.Queue
                         throw new ApplicationException( "Factory not initialized." );
                     }
 
-                    return new QueueDetector( module );
+                    return NewDetector( module );
                 }
             }
             catch( Exception ex )
@@ -142,6 +143,16 @@ namespace Mivolor.Queue
 
         private static void CheckVersion( Version vmsVersion )
         {
+        }
+
+        /// <summary>
+        /// Kept out of CreateDetector, so compiling that method does not need QueueDetector's layout
+        /// (and with it the SDK wrapper) before AssemblyResolver is registered.
+        /// </summary>
+        [MethodImpl( MethodImplOptions.NoInlining )]
+        private static IQueueDetector NewDetector( QueueCameraModule module )
+        {
+            return new QueueDetector( module );
         }
 
         #endregion

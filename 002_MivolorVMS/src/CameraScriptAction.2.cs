@@ -262,7 +262,7 @@ namespace Mivolor.VMS
                 variables.Add(new CameraScriptVariableValue(CameraScriptVariableType.FR_Temperature, frInfo.Temperature, frInfo.Temperature.ToString("f1", CultureInfo.InvariantCulture)));
                 variables.Add(new CameraScriptVariableValue(CameraScriptVariableType.FR_Mask, frInfo.Mask, frInfo.Mask.ToString()));
                 // A missing liveness value becomes 0 and is printed as "0.00".
-                variables.Add(new CameraScriptVariableValue(CameraScriptVariableType.FR_Liveness, frInfo.LivenessFactor.GetValueOrDefault(), frInfo.LivenessFactor.GetValueOrDefault().ToString("f2")));
+                variables.Add(new CameraScriptVariableValue(CameraScriptVariableType.FR_Liveness, frInfo.LivenessFactor.GetValueOrDefault(), frInfo.LivenessFactor.GetValueOrDefault().ToString("f2", CultureInfo.InvariantCulture)));
 
                 // A failure here is logged and not rethrown, so the other variables are still
                 // returned; the face variables left out are filled with empty strings below.

@@ -293,7 +293,7 @@ namespace Mivolor.VMS
 		/// <summary>
 		/// The relay server TelegramAPI reaches the Telegram bot through.
 		/// </summary>
-		public static string TelegramRelayAddress;
+		public static readonly string TelegramRelayAddress;
 
 		/// <summary>
 		/// This runs once, on first access to the class. Each extractor swallows its own failures,
@@ -542,9 +542,7 @@ namespace Mivolor.VMS
 			// With false as the default, this behaves like the plain presence form.
 			AddUserNameWhenExportingFromMobile = ExtractBoolValue(flagsFileText, "+AddUserNameWhenExportingFromMobile", false);
 			PPEInactiveZoneColor = ExtractColorValue(flagsFileText, "+PPEInactiveZoneColor=");
-			TelegramRelayAddress = ExtractStringValue(flagsFileText, "+TelegramRelayAddress=");
-			if (string.IsNullOrWhiteSpace(TelegramRelayAddress))
-				TelegramRelayAddress = "https://cloud.bot-relay.example:8443";
+			TelegramRelayAddress = ExtractStringValue(flagsFileText, "+TelegramRelayAddress=", "https://cloud.bot-relay.example:8443");
 		}
 
 		public static bool IsLogEnabled() => _logDescs.Count > 0;
@@ -623,18 +621,20 @@ namespace Mivolor.VMS
 		}
 
 		/// <summary>
-		/// If the lookup throws, defaultValue is returned. Otherwise the parser's result is
-		/// returned as is.
+		/// When the name is absent or the lookup throws, defaultValue is returned. Otherwise the
+		/// parser's result is returned as is.
 		/// </summary>
 		private static string ExtractStringValue(string flagsFileText, string flagName, string defaultValue = "")
 		{
 			if (!flagName.EndsWith("="))
 				flagName += "=";
 			var strValue = defaultValue;
-			try {
-				strValue = Kernel.ExtractValueFromString(flagsFileText, flagName, Environment.NewLine);
-			}
-			catch {
+			if (flagsFileText.IndexOf(flagName, StringComparison.OrdinalIgnoreCase) != -1) {
+				try {
+					strValue = Kernel.ExtractValueFromString(flagsFileText, flagName, Environment.NewLine);
+				}
+				catch {
+				}
 			}
 			return strValue;
 		}

@@ -51,9 +51,10 @@ namespace Mivolor.VMS
         }
 
         /// <summary>
-        /// Fills palette entries 0 to 127 only; any other format or a null bitmap returns false and
-        /// leaves the bitmap unchanged. The palette must be assigned back through the property,
-        /// because changes to the copy returned by Palette are not applied.
+        /// Fills every palette entry, from MaxValue up with the last stop; any other format or a
+        /// null bitmap returns false and leaves the bitmap unchanged. The palette must be assigned
+        /// back through the property, because changes to the copy returned by Palette are not
+        /// applied.
         /// </summary>
         public static bool ConfigureBitmap(Bitmap bitmap)
         {
@@ -62,7 +63,7 @@ namespace Mivolor.VMS
                 HeatmapColorer colorer = new HeatmapColorer();
 
                 ColorPalette pal = bitmap.Palette;
-                for (int i = 0; i < MaxValue; i++)
+                for (int i = 0; i < pal.Entries.Length; i++)
                 {
                     pal.Entries[i] = colorer.GetColorForValue(i);
                 }
@@ -91,13 +92,19 @@ namespace Mivolor.VMS
 
         /// <summary>
         /// Example: a val of 64 gives a=0.5 and f=1/3, so idx is 1 and y is 0.5, halfway between
-        /// green and yellow, which is (127,255,0). Negative values are black.
+        /// green and yellow, which is (127,255,0). Negative values are black; MaxValue and above
+        /// give the last stop.
         /// </summary>
         public Color GetColorForValue(double val)
         {
             if (val < 0.0)
             {
                 return Color.Black;
+            }
+
+            if (val >= MaxValue)
+            {
+                return _colorsOfMap[_colorsOfMap.Count - 1];
             }
 
             double a = val / 128.0;
@@ -108,9 +115,6 @@ namespace Mivolor.VMS
             double y = (a - idx * f) / f;
 
             Color curColorBlock = _colorsOfMap[idx];
-
-            // Only valid while idx is less than 3. A val of 128 or more gives an index past the
-            // last stop, and the list indexer then throws.
             Color nextColorBlock = _colorsOfMap[idx + 1];
             double cR = (double)curColorBlock.R;
             double cG = (double)curColorBlock.G;

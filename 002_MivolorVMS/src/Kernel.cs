@@ -370,6 +370,7 @@ namespace Mivolor.VMS
                 {
                     fullExceptionText += Environment.NewLine + innerException.Message;
                 }
+                lastMessage = innerException.Message;
             }
 
             if (autoAppendStackTrace && GlobalAppFlags.EnableServerStackTraceLogging)
@@ -485,7 +486,7 @@ namespace Mivolor.VMS
             try
             {
                 System.IO.File.AppendAllText(System.IO.Path.Combine(Directory, "Mivolor.crash"),
-                    $"{DateTime.Now}: {e.ExceptionObject}");
+                    $"{DateTime.Now}: {e.ExceptionObject}{Environment.NewLine}");
                 var ex = e.ExceptionObject as Exception ?? new ApplicationException(e.ExceptionObject.ToString());
                 DebugLog.Errors.WriteError("Application crash.", ex);
             }
@@ -500,7 +501,7 @@ namespace Mivolor.VMS
             try
             {
                 System.IO.File.AppendAllText(System.IO.Path.Combine(Directory, "Mivolor.crash"),
-                    $"{DateTime.Now}: {GetFullExceptionText(ex, true)}");
+                    $"{DateTime.Now}: {GetFullExceptionText(ex, true)}{Environment.NewLine}");
             }
             catch
             {

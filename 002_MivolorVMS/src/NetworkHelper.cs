@@ -237,6 +237,11 @@ namespace Mivolor.VMS
                 {
                     throw new TimeoutException();
                 }
+                var error = (int)socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Error);
+                if (error != 0)     // a refused connection also polls as writable
+                {
+                    throw new SocketException(error);
+                }
                 socket.Blocking = true;   // revert to sync mode
             }
         }
@@ -414,6 +419,10 @@ namespace Mivolor.VMS
             try
             {
                 var uri = new Uri(uriString);
+                if (uri.Host.Length == 0)     // "host:port" reads as a scheme and a path
+                {
+                    throw new UriFormatException();
+                }
                 address = uri.Host;
                 port = uri.IsDefaultPort ? defaultPort : uri.Port;
             }

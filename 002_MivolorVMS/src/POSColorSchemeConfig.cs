@@ -135,6 +135,7 @@ namespace Mivolor.VMS
         private static void SaveDefaultPOSColorSchemeConfig(string configPath)
         {
 			XDocument configDoc = XDocument.Parse(Mivolor.VMS.Properties.Resources.DefaultPosColorScheme);
+			Directory.CreateDirectory(Path.GetDirectoryName(configPath));
 			configDoc.Save(configPath);
 		}
 
@@ -144,6 +145,7 @@ namespace Mivolor.VMS
 			{
 				XDocument doc = GenerateXml(posColorScheme);
 
+				Directory.CreateDirectory(Path.GetDirectoryName(GetConfigPath()));
 				doc.Save(GetConfigPath());
 			}
 			catch (Exception ex)

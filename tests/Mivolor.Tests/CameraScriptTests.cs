@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using Mivolor.VMS;
 using Xunit;
 
@@ -113,6 +115,25 @@ namespace Mivolor.Tests
 			Assert.Equal( "Gate at 09-05", context.ReplaceVariablesWithValues( "%CameraName% at %TimeFormatT1%" ) );
 			Assert.Equal( string.Empty, context.GetValueAsString( "NoSuchVariable" ) );
 			Assert.Null( context.GetValue( "NoSuchVariable" ) );
+		}
+
+		[Fact]
+		public void FaceNumbersAreWrittenInTheInvariantCulture()
+		{
+			var cameraEvent = new CameraEvent( Guid.NewGuid(), Guid.Empty, CameraEventType.FaceRecognition, Guid.NewGuid(), Monday, info: new FREventInfo { Temperature = 36.64f, LivenessFactor = 0.91f } );
+			var script = new CameraScript { ID = Guid.NewGuid(), Name = "Entrance" };
+			var culture = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo( "ru-RU" );
+				var context = new CameraScriptContext( script.ID, cameraEvent, CameraScriptAction.CreateVariables( script, cameraEvent, null, null, null, null, null ) );
+
+				Assert.Equal( "36.6 0.91", context.ReplaceVariablesWithValues( "%FR_Temperature% %FR_Liveness%" ) );
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 }

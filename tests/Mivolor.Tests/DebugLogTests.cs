@@ -19,7 +19,8 @@ namespace Mivolor.Tests
 		{
 			using( var lib = new IsolatedLibrary() )
 			{
-				lib.Write( "config/Mivolor.flags", "+DebugLog:Net,Client", "+DebugLog:Disk", "+DebugLogLevel=Information" );
+				// No +DebugLogLevel line: the level is Information.
+				lib.Write( "config/Mivolor.flags", "+DebugLog:Net,Client", "+DebugLog:Disk" );
 				var service = "t10-" + Guid.NewGuid().ToString( "N" );
 				string runFolder = null;
 				try

@@ -31,6 +31,8 @@ namespace Mivolor.Tests
 				Assert.Equal( colorer.GetColorForValue( 64 ).ToArgb(), bitmap.GetPixel( 4, 2 ).ToArgb() );
 				Assert.Equal( Color.FromArgb( 128, 127, 255, 0 ).ToArgb(), bitmap.Palette.Entries[ 64 ].ToArgb() );
 				Assert.Equal( Color.FromArgb( 128, 0, 0, 255 ).ToArgb(), bitmap.GetPixel( 0, 0 ).ToArgb() );
+				// From MaxValue up, the last stop.
+				Assert.Equal( Color.FromArgb( 128, 255, 0, 0 ).ToArgb(), bitmap.GetPixel( 7, 3 ).ToArgb() );
 			}
 		}
 

@@ -102,13 +102,13 @@ namespace Mivolor.Tests
 			long before = File.Exists( file ) ? new FileInfo( file ).Length : 0;
 			string marker = Guid.NewGuid().ToString( "N" );
 
-			Kernel.WriteCrashSafe( new InvalidOperationException( "outer " + marker, new ArgumentException( "inner " + marker ) ) );
-			Kernel.WriteCrashSafe( (Exception)null );
+			Kernel.WriteCrashSafe( new InvalidOperationException( "outer " + marker, new ArgumentException( "inner " + marker, new Exception( "inner " + marker ) ) ) );
+			Kernel.WriteCrashSafe( new Exception( "next " + marker ) );
 
 			byte[] all = File.ReadAllBytes( file );
 			string added = Encoding.UTF8.GetString( all, (int)before, all.Length - (int)before );
-			Assert.Contains( "outer " + marker, added );
-			Assert.Contains( "inner " + marker, added );
+			// Each entry ends its line; a message an inner exception repeats is written once.
+			Assert.Matches( $@"^[^\n]+: outer {marker}\r?\ninner {marker}\r?\n[^\n]+: next {marker}\r?\n$", added );
 			if( before == 0 )
 				File.Delete( file );
 		}

@@ -40,7 +40,7 @@ namespace Mivolor.Tests
 		}
 
 		[Fact]
-		public void ConnectGivesUpWhenTheListenerQueueIsFull()
+		public void ConnectFailsOnAFullQueueOrAClosedPort()
 		{
 			using( var listener = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp ) )
 			{
@@ -64,6 +64,14 @@ namespace Mivolor.Tests
 					sockets.ForEach( s => s.Close() );
 				}
 			}
+			int closedPort;
+			using( var closed = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp ) )
+			{
+				closed.Bind( new IPEndPoint( IPAddress.Loopback, 0 ) );
+				closedPort = ( (IPEndPoint)closed.LocalEndPoint ).Port;
+			}
+			using( var socket = new Socket( AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp ) )
+				Assert.Equal( SocketError.ConnectionRefused, Assert.Throws<SocketException>( () => NetworkHelper.ConnectSocketWithTimeout( socket, "127.0.0.1", closedPort, 5000 ) ).SocketErrorCode );
 			Assert.Throws<ArgumentNullException>( () => NetworkHelper.ConnectSocketWithTimeout( null, "127.0.0.1", 1, 100 ) );
 		}
 
@@ -89,6 +97,8 @@ namespace Mivolor.Tests
 			Assert.Equal( ( "cam.local", 8080 ), ( address, port ) );
 			NetworkHelper.ParseUriToAddressAndPort( "10.1.2.3:8000", 80, out address, out port );
 			Assert.Equal( ( "10.1.2.3", 8000 ), ( address, port ) );
+			NetworkHelper.ParseUriToAddressAndPort( "cam.local:9000", 80, out address, out port );
+			Assert.Equal( ( "cam.local", 9000 ), ( address, port ) );
 			NetworkHelper.ParseUriToAddressAndPort( "cam-host", 80, out address, out port );
 			Assert.Equal( ( "cam-host", 80 ), ( address, port ) );
 		}

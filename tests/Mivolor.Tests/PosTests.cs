@@ -110,5 +110,29 @@ namespace Mivolor.Tests
 				Directory.Delete( root, true );
 			}
 		}
+
+		/// <summary>
+		/// On a data folder the client has never used, the first load writes the default scheme
+		/// there. The scheme loads once per AppDomain, so this runs in a fresh one.
+		/// </summary>
+		[Fact]
+		public void DefaultSchemeIsWrittenToAFreshDataFolder()
+		{
+			string saved = Environment.GetEnvironmentVariable( "XDG_DATA_HOME" );
+			string root = Path.Combine( Path.GetTempPath(), "t11-pos-" + Guid.NewGuid().ToString( "N" ) );
+			try
+			{
+				Environment.SetEnvironmentVariable( "XDG_DATA_HOME", root );
+				using( var lib = new IsolatedLibrary() )
+					Assert.Equal( Color.Red.ToArgb(), lib.Run( () => POSColorSchemeConfig.GetPosOperationColor( PosOperationType.Atol2_Storno )?.ToArgb() ) );
+				Assert.True( File.Exists( Path.Combine( root, Brand.GetClientNameEN(), "POSColorScheme.config" ) ) );
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable( "XDG_DATA_HOME", saved );
+				if( Directory.Exists( root ) )
+					Directory.Delete( root, true );
+			}
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using Mivolor.Queue;
 using Mivolor.VMS;
 using Xunit;
@@ -86,17 +87,36 @@ namespace Mivolor.Tests
 			}
 		}
 
+		/// <summary>
+		/// In a fresh AppDomain, as in a server that has not initialized the plug-in yet: the first
+		/// call must refuse, not fail to load the SDK wrapper before the resolver is registered.
+		/// </summary>
 		[Fact]
 		public void FactoryNotInitializedRefusesToCreateDetector()
 		{
-			QueueFactory.Free();
-			Assert.Throws<ApplicationException>( () => QueueFactory.CreateDetector( CreateModule() ) );
+			using( var lib = new IsolatedLibrary() )
+			{
+				foreach( var sub in new[] { "x64", "data" } )
+				{
+					Directory.CreateDirectory( Path.Combine( lib.Directory, sub ) );
+					foreach( var file in Directory.GetFiles( Path.Combine( AppDomain.CurrentDomain.BaseDirectory, sub ) ) )
+						File.Copy( file, Path.Combine( lib.Directory, sub, Path.GetFileName( file ) ) );
+				}
 
-			QueueFactory.Initialize( Kernel.GetVersion() );
-			QueueFactory.CreateDetector( CreateModule() ).Dispose();
+				var results = lib.Run( () => {
+					Func<string> create = () => {
+						try { QueueFactory.CreateDetector( CreateModule() ).Dispose(); return "created"; }
+						catch( Exception ex ) { return ex.GetType().Name + ": " + ex.Message; }
+					};
+					string before = create();
+					QueueFactory.Initialize( Kernel.GetVersion() );
+					string initialized = create();
+					QueueFactory.Free();
+					return new[] { before, initialized, create() };
+				} );
 
-			QueueFactory.Free();
-			Assert.Throws<ApplicationException>( () => QueueFactory.CreateDetector( CreateModule() ) );
+				Assert.Equal( new[] { "ApplicationException: Factory not initialized.", "created", "ApplicationException: Factory not initialized." }, results );
+			}
 		}
 	}
 }
