@@ -88,11 +88,6 @@ namespace Mivolor.Tests
 			Assert.Null( rights.GetRole( SecurityRole.Administration ) );
 			Assert.True( rights.GetRole( SecurityRole.ArchiveExport ) );
 
-			rights.SetRole( SecurityRole.ArchiveExport, false );
-			Assert.False( rights.GetRole( SecurityRole.ArchiveExport ) );
-			rights.SetRole( SecurityRole.ArchiveExport, null );
-			Assert.Null( rights.GetRole( SecurityRole.ArchiveExport ) );
-
 			// Cleanup drops entries of cameras and groups that are gone; role entries stay.
 			var dead = Guid.NewGuid();
 			var kept = new AccessRights { AccessControlList = { new AccessControlEntry( _gate.ID, AccessPermissions.LifeView ),

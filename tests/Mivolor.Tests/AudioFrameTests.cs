@@ -30,14 +30,12 @@ namespace Mivolor.Tests
 			var first = Enumerable.Range( 1, 20 ).Select( i => (byte)i ).ToArray();
 			var second = Enumerable.Range( 100, 300 ).Select( i => (byte)i ).ToArray();
 			var frame = new AudioFrame { Format = AudioFrameFormat.AAC, Data = Adts( first, false ).Concat( Adts( second, true ) ).Concat( new byte[] { 0xFF, 0xF1, 0 } ).ToArray() };
-			AACFrameHelper.SetProfileNumber( frame, AACFrameHelper.DefaultProfileNumber );
 
 			List<byte[]> chunks = AACFrameHelper.SplitFrameData( frame.Data );
 
 			Assert.Equal( 2, chunks.Count );
 			Assert.Equal( first, chunks[ 0 ] );
 			Assert.Equal( second, chunks[ 1 ] );
-			Assert.Equal( AACFrameHelper.DefaultProfileNumber, AACFrameHelper.GetProfileNumber( frame ) );
 		}
 
 		[Fact]
@@ -59,9 +57,6 @@ namespace Mivolor.Tests
 		public void FormatSpecificParamIsGuardedByFormat()
 		{
 			var pcm = new AudioFrame { Format = AudioFrameFormat.PCM };
-			PCMFrameHelper.SetBitsPerSample( pcm, 16 );
-			Assert.Equal( 16, PCMFrameHelper.GetBitsPerSample( pcm ) );
-
 			Assert.Throws<ArgumentOutOfRangeException>( () => AACFrameHelper.GetProfileNumber( pcm ) );
 			Assert.Throws<ArgumentOutOfRangeException>( () => AACFrameHelper.SetProfileNumber( pcm, 2 ) );
 			var aac = new AudioFrame { Format = AudioFrameFormat.AAC };

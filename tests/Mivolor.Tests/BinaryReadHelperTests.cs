@@ -14,7 +14,7 @@ namespace Mivolor.Tests
 	public class BinaryReadHelperTests
 	{
 		static readonly Guid CameraId = Guid.NewGuid();
-		const int PacketCount = 5;
+		const int PacketCount = 7;
 		static readonly DateTime Time = new DateTime( 2024, 5, 6, 7, 8, 9, DateTimeKind.Utc );
 
 		static byte[] Packet( Constants.Marker marker, Action<BinaryWriter> body )
@@ -64,6 +64,16 @@ namespace Mivolor.Tests
 			return Combine(
 				AnalyticsPacket(),
 				Packet( Constants.Marker.SerializedData, w => w.Write( Kernel.SerializeObject( "payload" ) ) ),
+				Packet( Constants.Marker.Audio, w =>
+				{
+					w.Write( (byte)AudioFrameFormat.AAC ); w.Write( 64000 ); w.Write( 16000 ); w.Write( (byte)1 );
+					w.Write( Time.ToBinary() ); w.Write( 2 ); w.Write( new byte[] { 1, 2, 3 } );
+				} ),
+				Packet( Constants.Marker.Video, w =>
+				{
+					w.Write( CameraId.ToByteArray() ); w.Write( Time.ToBinary() ); w.Write( true ); w.Write( false ); w.Write( 2f );
+					w.Write( (byte)VideoFrameFormat.H264 ); w.Write( (byte)VideoFrameType.P ); w.Write( new byte[] { 9, 8, 7, 6 } );
+				} ),
 				Packet( Constants.Marker.Error, w => { w.Write( (ushort)error.Length ); w.Write( error ); } ),
 				Encoding.ASCII.GetBytes( "HTTP/1.1 200 OK\r\nContent-Length: 0\r\n\r\n" ),
 				Packet( Constants.Marker.StreamEnd, w => { } ) );
@@ -85,6 +95,14 @@ namespace Mivolor.Tests
 			Assert.Equal( 42UL, motion.Hash );
 
 			Assert.Equal( "payload", next().Data );
+			var audio = (AudioFrame)next().Data;
+			Assert.Equal( new object[] { AudioFrameFormat.AAC, 64000, 16000, 1, Time, 2 },
+				new object[] { audio.Format, audio.Bitrate, audio.SampleFrequency, (int)audio.NumberOfChannels, audio.Time, audio.SpecificParam } );
+			Assert.Equal( new byte[] { 1, 2, 3 }, audio.Data );
+			var video = (Frame)next().Data;
+			Assert.Equal( new object[] { CameraId, Time, true, false, 2.0, VideoFrameFormat.H264, VideoFrameType.P },
+				new object[] { video.CameraID, video.Time, video.IsWriting, video.IsMotion, video.Speed, video.Format, video.Type } );
+			Assert.Equal( new byte[] { 9, 8, 7, 6 }, video.Data );
 			DataPacket error = next();
 			Assert.Equal( Constants.Marker.Error, error.Marker );
 			Assert.Equal( "failure", error.Data );

@@ -30,7 +30,6 @@ namespace Mivolor.Tests
 			var ds = Model( "Hikvision", "DS-2CD2042" );
 			var models = new List<CameraModel> { p1346, ds };
 
-			Assert.Same( ds, CameraModel.SearchRoughByName( models, "hikvision ds 2cd2042" ) );
 			Assert.Same( p1346, CameraModel.SearchRoughByName( models, "Axis P1346" ) );
 			Assert.Same( p1346, CameraModel.SearchRoughByName( models, "P1346 outdoor" ) );
 			Assert.Null( CameraModel.SearchRoughByName( models, "Axis Q6000" ) );

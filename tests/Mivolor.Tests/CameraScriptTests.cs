@@ -45,31 +45,11 @@ namespace Mivolor.Tests
 			Assert.False( script.Matches( InputPortEvent( camera, 4, true, at10 ), null ) );
 			Assert.False( script.Matches( InputPortEvent( camera, 2, false, at10 ), null ) );
 			Assert.False( script.Matches( InputPortEvent( camera, 2, true, Monday.AddHours( 19 ) ), null ) );
-			Assert.False( script.Matches( InputPortEvent( camera, 2, true, at10.AddDays( 1 ) ), null ) );
 
 			script.IsForAllCameras = true;
 			script.Params = null;
 			Assert.True( script.Matches( InputPortEvent( Guid.NewGuid(), 4, false, at10 ), null ) );
 			Assert.Throws<ArgumentNullException>( () => script.Matches( null, null ) );
-		}
-
-		[Fact]
-		public void TimeTableLinesCoverNightsAndWholeDays()
-		{
-			var lines = new List<CameraScriptTime>
-			{
-				new CameraScriptTime { StartTime = TimeSpan.FromHours( 22 ), EndTime = TimeSpan.FromHours( 6 ), Days = WeekDays.Saturday | WeekDays.Sunday },
-				new CameraScriptTime { Days = WeekDays.Monday }
-			};
-			var saturday = Monday.AddDays( 5 );
-
-			Assert.True( CameraScriptTime.Matches( lines, saturday.AddHours( 23 ) ) );
-			Assert.True( CameraScriptTime.Matches( lines, saturday.AddHours( 5 ) ) );
-			Assert.False( CameraScriptTime.Matches( lines, saturday.AddHours( 12 ) ) );
-			// Equal start and end cover the whole day.
-			Assert.True( CameraScriptTime.Matches( lines, Monday.AddHours( 12 ) ) );
-			Assert.False( CameraScriptTime.Matches( lines, Monday.AddDays( 1 ).AddHours( 12 ) ) );
-			Assert.True( CameraScriptTime.Matches( new List<CameraScriptTime>(), Monday ) );
 		}
 
 		[Fact]

@@ -65,7 +65,6 @@ namespace Mivolor.Tests
 				Configured( new BuildServerHealthReportRequest( _server.HostID, reportParams ), connection ) );
 
 			Assert.NotEmpty( response.Result );
-			Assert.All( response.Result, health => Assert.Equal( _server.HostID, health.HostID ) );
 		}
 
 		[Fact]

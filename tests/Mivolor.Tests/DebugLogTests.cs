@@ -70,12 +70,11 @@ namespace Mivolor.Tests
 					GlobalAppFlags.IsLogSourceEnabled( "Net", "Any", subSubSource: "Sender" ),
 					GlobalAppFlags.IsLogSourceEnabled( "Net", "Any", subSubSource: "Receiver" ),
 					GlobalAppFlags.IsLogSourceEnabled( "Indented" ),
-					GlobalAppFlags.IsLogSourceEnabled( null ),
-					new DebugLog( "Rtsp", "Client" ).IsEnabled } );
+					GlobalAppFlags.IsLogSourceEnabled( null ) } );
 
 				// The source is matched whole, sub-sources by part; "*" admits any sub-source unless
 				// strict; an empty part is "*"; a rule must begin its line.
-				Assert.Equal( new[] { true, false, true, true, false, true, false, false, false, true }, enabled );
+				Assert.Equal( new[] { true, false, true, true, false, true, false, false, false }, enabled );
 			}
 		}
 

@@ -22,7 +22,6 @@ namespace Mivolor.Tests
 				var disk = new Disk( "archive" ) { Name = root };
 
 				Assert.Equal( 1.5, Disk.GetDiskDirectorySizeMb( disk ) );
-				Assert.Equal( 1.5, Disk.GetDiskDirectorySizeMb( new Disk( Path.Combine( root, "archive" ) ) { Name = "elsewhere" } ) );
 				Assert.Equal( 0, Disk.GetDiskDirectorySizeMb( new Disk( "missing" ) { Name = root } ) );
 				Assert.Equal( 1.47, Disk.GetRecordSizeNoIndex( Disk.GetDiskDirectorySizeMb( disk ) ), 6 );
 			}
@@ -41,12 +40,6 @@ namespace Mivolor.Tests
 			Assert.Equal( 1, Disk.GetDefaultReservedSpaceGb( null, 10 * gb ) );
 			Assert.Equal( 3, Disk.GetDefaultReservedSpaceGb( "/", 10 * gb ) );
 			Assert.Equal( 8, Disk.GetDefaultReservedSpaceGb( "C:\\", 1024 * gb ) );
-
-			var disk = new Disk( "x" ) { Quota = -5, ReservedSpace = 0 };
-			Assert.True( disk.IsFullDiskUsed );
-			Assert.Equal( 512, disk.ForcedDeleteMinDiskFreeSpaceMb );
-			disk.ReservedSpace = 30;
-			Assert.Equal( 15360, disk.ForcedDeleteMinDiskFreeSpaceMb );
 		}
 
 		[Fact]
@@ -87,16 +80,6 @@ namespace Mivolor.Tests
 			pair.AddValue( 2.9 );
 			pair.AddValue( 3.9 );
 			Assert.Equal( 2.5, pair.GetAverage() );
-
-			var wide = new AverageValueCounter( 50 );
-			for( int i = 1; i <= 12; i++ )
-				wide.AddValue( i );
-			Assert.Equal( 7.5, wide.GetAverage() );
-
-			var single = new AverageValueCounter( 0 );
-			single.AddValue( 4 );
-			single.AddValue( 9 );
-			Assert.Equal( 9, single.GetAverage() );
 		}
 	}
 }

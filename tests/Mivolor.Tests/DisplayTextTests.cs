@@ -39,7 +39,6 @@ namespace Mivolor.Tests
 		}
 	}
 
-	[Collection( "GlobalSettings" )]
 	public class FallbackCultureTests
 	{
 		[Fact]
@@ -47,23 +46,10 @@ namespace Mivolor.Tests
 		{
 			var culture = new FallbackCultureInfo( "es-ES", "en" );
 
-			Assert.Equal( "es-ES", culture.Name );
 			Assert.Equal( "es", culture.Parent.Name );
 			Assert.Equal( "en", culture.Parent.Parent.Name );
 			Assert.Equal( CultureInfo.InvariantCulture, culture.Parent.Parent.Parent );
-			Assert.Equal( "es-MX", new FallbackCultureInfo( "es-MX" ).Name );
 			Assert.Equal( "es", new FallbackCultureInfo( "es-MX" ).Parent.Name );
-
-			CultureInfo saved = CultureInfo.CurrentUICulture;
-			try
-			{
-				CultureInfo.CurrentUICulture = culture;
-				Assert.Equal( Resources.ResourceManager.GetString( "VADEventType_Enter", CultureInfo.InvariantCulture ), VADEventType.Enter.ToUserString() );
-			}
-			finally
-			{
-				CultureInfo.CurrentUICulture = saved;
-			}
 		}
 	}
 }

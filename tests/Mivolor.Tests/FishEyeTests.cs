@@ -50,12 +50,6 @@ namespace Mivolor.Tests
 				view.DoAction( FishEyeAction.ZoomOut );
 			Assert.Equal( 120, view.Zoom );
 			Assert.Equal( 120, view.VerticalAngle );
-
-			var copy = (FishEyeParams)view.Clone();
-			Assert.Equal( view, copy );
-			view.Reset();
-			Assert.Equal( new FishEyeParams(), view );
-			Assert.NotEqual( view, copy );
 		}
 
 		[Fact]

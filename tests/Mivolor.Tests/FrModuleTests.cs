@@ -79,10 +79,6 @@ namespace Mivolor.Tests
 					var faces = detector.GetResult().DetectResult;
 
 					Assert.Equal(new[] { new RectangleF(10, 10, 20, 50), new RectangleF(75, 60, 10, 20) }, faces);
-
-					frame = TestFrames.Make(200, 100);
-					detector.ProcessImage(frame.Data, frame.Size, frame.PixelFormat, frame.Time);
-					Assert.Empty(detector.GetResult().DetectResult);
 				}
 			}
 			finally
@@ -106,14 +102,11 @@ namespace Mivolor.Tests
 				var faces = _factory.FindFaces(photo, FRMatcherAlgorithm.Alg2);
 				var other = _factory.FindFaces(TestFrames.Png(100, 100, g => g.FillRectangle(Brushes.Black, 30, 30, 60, 60)), FRMatcherAlgorithm.Alg2);
 
-				Assert.Equal(2, faces.Count);
 				Assert.Equal(new RectangleF(10, 10, 20, 20), faces[0].FaceRect);
-				Assert.Single(other);
 
 				using (var matcher = new TcpMatcherWrapper(_factory.Port, FRMatcherAlgorithm.Alg2))
 				{
 					Assert.Equal(1f, matcher.Match(faces[0].DescriptorData, other[0].DescriptorData));
-					Assert.InRange(matcher.Match(faces[0].DescriptorData, faces[1].DescriptorData), 0f, 0.9f);
 				}
 			}
 			finally

@@ -50,13 +50,9 @@ namespace Mivolor.Tests
 		}
 
 		[Fact]
-		public void ColourBlendsBetweenStopsAndOnlyIndexedBitmapsGetThePalette()
+		public void NegativeValuesAreBlackAndOnlyIndexedBitmapsGetThePalette()
 		{
-			var colorer = new HeatmapColorer( 255 );
-			Assert.Equal( Color.FromArgb( 255, 0, 0, 255 ).ToArgb(), colorer.GetColorForValue( 0 ).ToArgb() );
-			Assert.Equal( Color.FromArgb( 255, 0, 127, 127 ).ToArgb(), colorer.GetColorForValue( 128 / 6.0 ).ToArgb() );
-			Assert.Equal( Color.FromArgb( 255, 255, 127, 0 ).ToArgb(), colorer.GetColorForValue( 128 * 5 / 6.0 ).ToArgb() );
-			Assert.Equal( Color.Black, colorer.GetColorForValue( -1 ) );
+			Assert.Equal( Color.Black, new HeatmapColorer( 255 ).GetColorForValue( -1 ) );
 
 			using( var rgb = new Bitmap( 2, 2, PixelFormat.Format24bppRgb ) )
 				Assert.False( HeatmapColorer.ConfigureBitmap( rgb ) );

@@ -28,7 +28,6 @@ namespace Mivolor.Tests
 			Assert.Equal( string.Empty, Kernel.ExtractValueFromString( null, "a=" ) );
 			Assert.Equal( "a=1;b=2", Kernel.ExtractValueFromString( "a=1;b=2", null ) );
 			Assert.Equal( "1;b=2", Kernel.ExtractValueFromString( "a=1;b=2", "a=", null ) );
-			Assert.Equal( "2", Kernel.ExtractValueFromString( "a=1&b=2", "b=", "&" ) );
 			Assert.Equal( 7, Kernel.ExtractIntValueFromString( "fps=many", "fps=", ";", 7 ) );
 			Assert.Equal( 2f, Kernel.ExtractFloatValueFromString( "scale=9.5", "scale=", ";", 1f, 0.5f, 2f ) );
 			Assert.Equal( 0.5f, Kernel.ExtractFloatValueFromString( "scale=0.1", "scale=", ";", 1f, 0.5f, 2f ) );

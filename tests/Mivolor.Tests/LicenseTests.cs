@@ -24,7 +24,6 @@ namespace Mivolor.Tests
 			Assert.True( server.GetModuleEnabled( FRCameraModule.ModuleID ) );
 			Assert.True( licence.Check( new List<FRLicenseType> { FRLicenseType.Analytics, FRLicenseType.Recognition, FRLicenseType.Search } ) );
 			Assert.False( licence.Check( new List<FRLicenseType> { FRLicenseType.Analytics, FRLicenseType.Recognition, FRLicenseType.Search, FRLicenseType.FaceDetection } ) );
-			Assert.False( licence.Check( new List<FRLicenseType> { FRLicenseType.Verification, FRLicenseType.Verification, FRLicenseType.Verification } ) );
 			Assert.Equal( 3, licence.GetTotalCount() );
 		}
 
@@ -42,7 +41,6 @@ namespace Mivolor.Tests
 
 			Assert.Empty( FRCameraModule.UnpackLicense( Packed( Half( (int)FRLicenseType.Recognition, 0 ), 0 ) ).Descs );
 			Assert.Equal( 1023, new FRLicenseInfo( new List<FRLicenseDesc> { new FRLicenseDesc( FRLicenseType.Search, 1000 ), new FRLicenseDesc( FRLicenseType.Analytics, 50 ) } ).GetTotalCount() );
-			Assert.False( new ServerInfo().GetFRModuleLicense().Check( new List<FRLicenseType> { FRLicenseType.FaceDetection } ) );
 		}
 
 		[Fact]

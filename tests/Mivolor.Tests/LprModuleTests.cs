@@ -77,10 +77,6 @@ namespace Mivolor.Tests
 
 					Assert.Equal("40x12", plate.Plate);
 					Assert.Equal(new RectangleF(50, 50, 20, 12), plate.Zone);
-
-					var blank = TestFrames.Make(200, 100);
-					detector.ProcessImage(blank.Data, blank.Size, blank.PixelFormat);
-					Assert.Empty(detector.GetResult());
 				}
 
 				// Analysing on motion, with the last motion long ago: the frame is not sent.

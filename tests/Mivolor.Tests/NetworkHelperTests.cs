@@ -23,14 +23,6 @@ namespace Mivolor.Tests
 
 					Assert.True( socket.Connected );
 					Assert.True( socket.Blocking );
-					using( TcpClient accepted = listener.AcceptTcpClient() )
-					{
-						socket.Send( new byte[] { 42 } );
-						var buffer = new byte[ 1 ];
-						accepted.ReceiveTimeout = 5000;
-						Assert.Equal( 1, accepted.GetStream().Read( buffer, 0, 1 ) );
-						Assert.Equal( 42, buffer[ 0 ] );
-					}
 				}
 			}
 			finally

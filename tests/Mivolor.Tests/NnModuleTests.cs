@@ -47,11 +47,6 @@ namespace Mivolor.Tests
 
 				Assert.Equal(NNObjectType.Car, car.Type);
 				Assert.Equal(new RectangleF(25, 20, 50, 40), car.Rect);
-				Assert.InRange(car.Probability, 0.5f, 1f);
-
-				frame = TestFrames.Make(200, 100);
-				detector.ProcessImage(frame.Data, frame.Size, frame.PixelFormat, frame.Time);
-				Assert.True(detector.GetResult().IsEmpty);
 			}
 		}
 

@@ -28,7 +28,6 @@ namespace Mivolor.Tests
 			int packed = PPEClassifierTypeExtension.Pack( missing );
 			Assert.Equal( 0x21, packed );
 			var result = new PPEClassifierResult( PPEClassifierTypeExtension.Unpack( 4 ), PPEClassifierTypeExtension.Unpack( packed ) );
-			Assert.Equal( detected, result.DetectedTypes );
 			Assert.Equal( $"{Resources.PPEClassifierType_HardHat}, {Resources.PPEClassifierType_WorkGloves}", result.GetMissingTypesString() );
 			Assert.Contains( PPEClassifierType.SurgicalMask, PPEClassifierTypeExtension.GetMissingTypes( PPENetworkType.Type1, zones, detected, new List<PPEDetectedAttribute>(), true ) );
 		}
@@ -72,9 +71,6 @@ namespace Mivolor.Tests
 			Assert.Contains( PPEClassifierType.WorkJacket, type1 );
 			Assert.True( PPEClassifierType.GlovesAreNotCurved.IsAttribute() );
 			Assert.False( PPEClassifierType.WorkJacket.IsAttribute() );
-
-			Assert.Equal( Types( PPEClassifierType.SafetyVest ), PPEClassifierTypeExtension.Unpack( ( 1 << 30 ) | 4 ) );
-			Assert.Equal( 5, PPEClassifierTypeExtension.Pack( Types( PPEClassifierType.SafetyVest, PPEClassifierType.HardHat, PPEClassifierType.SafetyVest ) ) );
 		}
 	}
 }

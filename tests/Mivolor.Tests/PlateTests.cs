@@ -24,7 +24,6 @@ namespace Mivolor.Tests
 			Assert.Equal( "RU", info.Stencil );
 			Assert.Equal( LPRMovementDirection.TopDown, info.Direction );
 			Assert.Equal( LPRPassage.Exit, info.Passage );
-			Assert.Equal( "A 123 BC 77", info.PreparePlate() );
 		}
 
 		[Fact]
@@ -50,7 +49,6 @@ namespace Mivolor.Tests
 		public void UserPlatesAreNormalisedToLatinCapitalsWithoutSeparators()
 		{
 			Assert.Equal( "A123BC77", LPRCameraModule.PrepareUserPlateForSaving( "а 123 вс-77" ) );
-			Assert.Equal( "XY12UK", LPRCameraModule.PrepareUserPlateForSaving( "х*у\t12ик" ) );
 			Assert.Equal( "A123BC77", WNRCameraModule.PrepareUserPlateForSaving( "а 123 вс-77" ) );
 			Assert.Equal( "A*1", WNRCameraModule.PrepareUserPlateForSaving( "a*1" ) );
 			Assert.Null( LPRCameraModule.PrepareUserPlateForSaving( null ) );

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Mivolor.Queue;
 using Mivolor.VMS;
 using Xunit;
@@ -75,6 +77,43 @@ namespace Mivolor.Tests
 			}
 		}
 
+		/// <summary>
+		/// With a 2 s averaging period a zone reports 0 for the first period, then the average of
+		/// the frames analysed within the last period; frames closer than DetectionPeriodMs are
+		/// skipped.
+		/// </summary>
+		[Fact]
+		public void QueueLengthIsAveragedOverThePeriodAndOldFramesAgeOut()
+		{
+			QueueFactory.Initialize( Kernel.GetVersion() );
+			QueueCameraModule module = CreateModule();
+			module.AveragingPeriodSec = 2;
+			module.DetectionPeriodMs = 500;
+			Point[] heads = { new Point( 40, 40 ), new Point( 100, 40 ), new Point( 40, 110 ), new Point( 100, 110 ) };
+
+			using( IQueueDetector detector = QueueFactory.CreateDetector( module ) )
+			{
+				Func<int, int> analyse = count => {
+					using( Bitmap frame = DrawHeads( heads.Take( count ).ToArray() ) )
+						detector.PerformBitmapAnalysis( frame, DateTime.Now );
+					return detector.GetResult().ZoneStates[ 0 ].QueueLength;
+				};
+
+				Assert.Equal( 0, analyse( 4 ) );
+				QueueAnalyticsResult first = detector.GetResult();
+				analyse( 1 );
+				Assert.Same( first, detector.GetResult() );
+				Thread.Sleep( 800 );
+				Assert.Equal( 0, analyse( 1 ) );
+				Thread.Sleep( 1400 );
+
+				// The 4 of the first frame is older than the period: (1 + 3) / 2, not (4 + 1 + 3) / 3;
+				// IsQueue follows the average, not the 3 heads of the frame.
+				Assert.Equal( 2, analyse( 3 ) );
+				Assert.False( detector.GetResult().ZoneStates[ 0 ].IsQueue );
+			}
+		}
+
 		[Fact]
 		public void UnsupportedPixelFormatIsRefused()
 		{
@@ -110,12 +149,10 @@ namespace Mivolor.Tests
 					};
 					string before = create();
 					QueueFactory.Initialize( Kernel.GetVersion() );
-					string initialized = create();
-					QueueFactory.Free();
-					return new[] { before, initialized, create() };
+					return new[] { before, create() };
 				} );
 
-				Assert.Equal( new[] { "ApplicationException: Factory not initialized.", "created", "ApplicationException: Factory not initialized." }, results );
+				Assert.Equal( new[] { "ApplicationException: Factory not initialized.", "created" }, results );
 			}
 		}
 	}

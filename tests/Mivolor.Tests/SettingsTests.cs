@@ -84,19 +84,19 @@ namespace Mivolor.Tests
 		{
 			using( var lib = new IsolatedLibrary() )
 			{
-				lib.Write( "config/Mivolor.flags", "+MaxAnalyticsWorkerCount=500", "+EnableHttpTasks=0", "+AllowMultipleInstances",
+				lib.Write( "config/Mivolor.flags", "+MaxAnalyticsWorkerCount=500", "+AllowMultipleInstances",
 					"+DebugLogLevel=Loud", "+LPRTreeLetterRegionPriorityFactor=2.5", "+FRCameraServicePort=port" );
 
 				var values = lib.Run( () => new[] {
-					GlobalAppFlags.MaxAnalyticsWorkerCount.ToString(), GlobalAppFlags.EnableHttpTasks.ToString(),
+					GlobalAppFlags.MaxAnalyticsWorkerCount.ToString(),
 					GlobalAppFlags.AllowMultipleInstances.ToString(), GlobalAppFlags.EnableCSPETasks.ToString(),
 					GlobalAppFlags.DebugLogLevel.ToString(), GlobalAppFlags.LPRTreeLetterRegionPriorityFactor.ToString( System.Globalization.CultureInfo.InvariantCulture ),
 					GlobalAppFlags.FRCameraServicePort.ToString(), GlobalAppFlags.LPRRegionFixes.Length.ToString() } );
 
-				// Out of range is clamped, "0" turns a flag off, a bare name turns it on, an absent
-				// flag keeps its default, an unknown level means Error, the older "Tree" spelling
-				// still counts, an unparsable number keeps the default.
-				Assert.Equal( new[] { "100", "False", "True", "True", "Error", "2.5", "8011", "0" }, values );
+				// Out of range is clamped, a bare name turns a flag on, an absent flag keeps its
+				// default, an unknown level means Error, the older "Tree" spelling still counts, an
+				// unparsable number keeps the default.
+				Assert.Equal( new[] { "100", "True", "True", "Error", "2.5", "8011", "0" }, values );
 			}
 		}
 

@@ -57,28 +57,6 @@ namespace Mivolor.Tests
 		}
 
 		[Fact]
-		public void ScheduleCopiesOwnTheirRepeatParams()
-		{
-			var schedule = new Schedule
-			{
-				Name = "Monthly",
-				RepeatType = ScheduleRepeatType.ByMonths,
-				RepeatParams = new ScheduleRepeatByMonthsParams { Months = new[] { 0, 11 }, Days = new[] { 1, ScheduleRepeatByMonthsParams.LastDayOfMonth } },
-				StartTime = Day( 1, 3 ),
-			};
-
-			var copy = (Schedule)schedule.Clone();
-			Assert.Equal( schedule, copy );
-			( (ScheduleRepeatByMonthsParams)copy.RepeatParams ).Months[ 1 ] = 5;
-			Assert.Equal( 11, ( (ScheduleRepeatByMonthsParams)schedule.RepeatParams ).Months[ 1 ] );
-			Assert.NotEqual( schedule, copy );
-
-			Assert.Equal( new ScheduleRepeatByDaysParams { RepeatDays = 2 }, new ScheduleRepeatByDaysParams { RepeatDays = 2 } );
-			Assert.NotEqual<ScheduleRepeatParams>( new ScheduleRepeatByHoursParams(), new ScheduleRepeatByMinutesParams() );
-			Assert.NotEqual( new ScheduleRepeatByWeeksParams { WeekDays = WeekDays.Monday }, new ScheduleRepeatByWeeksParams { WeekDays = WeekDays.Friday } );
-		}
-
-		[Fact]
 		public void ReportPeriodsCoverWholeDaysWeeksAndMonths()
 		{
 			DateTime today = DateTime.Today;

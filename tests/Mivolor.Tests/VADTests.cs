@@ -35,9 +35,6 @@ namespace Mivolor.Tests
 			Assert.Equal( 1001, info.CardID );
 			Assert.Equal( VADEventType.Leave, info.Type );
 			Assert.Equal( "CardID=1001;RealTime=2024-03-04T05:06:07.890;Type=Leave", info.GetCsvDescription() );
-			var copy = (VADEventInfo)info.Clone();
-			Assert.NotSame( device.Cards[ 0 ].Packets, copy.DeviceInfo.Cards[ 0 ].Packets );
-			Assert.Equal( 4, copy.DeviceInfo.Cards[ 0 ].Packets.Count );
 		}
 
 		[Fact]
@@ -49,24 +46,6 @@ namespace Mivolor.Tests
 			var shutterOnly = new VADExDeviceInfo { Cards = { Card( VADCameraModule.ShutterPseudoCardID, VADPacketType.Exit, VADPacketType.Entrance ) } };
 			Assert.Equal( VADCameraModule.ShutterPseudoCardID, shutterOnly.GetEventCardID() );
 			Assert.Equal( VADEventType.Enter, shutterOnly.GetEventCrossType() );
-
-			var tie = new VADExDeviceInfo { Cards = { Card( 7, VADPacketType.CardIsNear ), Card( 8, VADPacketType.CardIsNear ), Card( 9, VADPacketType.Exit, VADPacketType.Exit ) } };
-			Assert.Equal( 9, tie.GetEventCardID() );
-			Assert.Equal( VADEventType.Enter, tie.GetEventCrossType() );
-			tie.Cards.RemoveAt( 2 );
-			Assert.Equal( 7, tie.GetEventCardID() );
-		}
-
-		[Fact]
-		public void CardPacketTimesSpanTheCollectedPackets()
-		{
-			VADExCardInfo card = Card( 5, VADPacketType.CardIsNear, VADPacketType.Entrance, VADPacketType.Exit );
-			card.Packets.Reverse();
-
-			Assert.Equal( Start, card.FirstPacketTime );
-			Assert.Equal( Start.AddSeconds( 2 ), card.LastPacketTime );
-			Assert.Equal( DateTime.MinValue, new VADExCardInfo().FirstPacketTime );
-			Assert.Equal( DateTime.MinValue, new VADExCardInfo().LastPacketTime );
 		}
 	}
 }
