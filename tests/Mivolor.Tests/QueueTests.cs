@@ -142,15 +142,25 @@ namespace Mivolor.Tests
 						File.Copy( file, Path.Combine( lib.Directory, sub, Path.GetFileName( file ) ) );
 				}
 
-				var results = lib.Run( () => {
-					Func<string> create = () => {
-						try { QueueFactory.CreateDetector( CreateModule() ).Dispose(); return "created"; }
-						catch( Exception ex ) { return ex.GetType().Name + ": " + ex.Message; }
-					};
-					string before = create();
-					QueueFactory.Initialize( Kernel.GetVersion() );
-					return new[] { before, create() };
-				} );
+				// Initialize moves the process into the copy's folder, which is deleted afterwards.
+				string workingDirectory = Environment.CurrentDirectory;
+				string[] results;
+				try
+				{
+					results = lib.Run( () => {
+						Func<string> create = () => {
+							try { QueueFactory.CreateDetector( CreateModule() ).Dispose(); return "created"; }
+							catch( Exception ex ) { return ex.GetType().Name + ": " + ex.Message; }
+						};
+						string before = create();
+						QueueFactory.Initialize( Kernel.GetVersion() );
+						return new[] { before, create() };
+					} );
+				}
+				finally
+				{
+					Environment.CurrentDirectory = workingDirectory;
+				}
 
 				Assert.Equal( new[] { "ApplicationException: Factory not initialized.", "created" }, results );
 			}
