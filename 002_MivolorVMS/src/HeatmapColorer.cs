@@ -35,7 +35,10 @@ namespace Mivolor.VMS
             try
             {
                 bitmapData = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadWrite, bitmap.PixelFormat);
-                Marshal.Copy(bitmapRawData, 0, bitmapData.Scan0, Math.Min(bitmapRawData.Length, bitmapData.Stride * bitmapData.Height));
+                for (int y = 0; y < height && y * width < bitmapRawData.Length; y++)
+                {
+                    Marshal.Copy(bitmapRawData, y * width, bitmapData.Scan0 + y * bitmapData.Stride, Math.Min(width, bitmapRawData.Length - y * width));
+                }
             }
             finally
             {

@@ -130,6 +130,7 @@ namespace Mivolor.VMS
             {
                 PixelFormat = PixelFormat.Format8bppIndexed,
                 Size = this.Size,
+                Time = this.Time,
             };
             bitmapInfo.Data = new byte[Size.Width * Size.Height];
 

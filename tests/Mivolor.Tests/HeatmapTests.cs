@@ -21,6 +21,7 @@ namespace Mivolor.Tests
 
 			Assert.True( compressed.Data.Length < heat.Length );
 			Assert.Equal( time, compressed.Time );
+			Assert.Equal( time, restored.Time );
 			Assert.Equal( size, restored.Size );
 			Assert.Equal( heat, restored.Data );
 
@@ -34,6 +35,12 @@ namespace Mivolor.Tests
 				// From MaxValue up, the last stop.
 				Assert.Equal( Color.FromArgb( 128, 255, 0, 0 ).ToArgb(), bitmap.GetPixel( 7, 3 ).ToArgb() );
 			}
+
+			// A width that is not a multiple of 4: each row starts at its own stride, so the hot right column stays straight.
+			byte[] column = Enumerable.Range( 0, 30 ).Select( i => (byte)( i % 10 == 9 ? 255 : 0 ) ).ToArray();
+			BitmapInfo narrow = HeatmapCompressedImage.FromBitmapInfo( new BitmapInfo( column, new Size( 10, 3 ), PixelFormat.Format8bppIndexed, time ) ).ToBitmapInfo();
+			using( Bitmap bitmap = HeatmapColorer.CreateBitmap( narrow.Data, 10, 3 ) )
+				Assert.Equal( Color.FromArgb( 128, 255, 0, 0 ).ToArgb(), bitmap.GetPixel( 9, 2 ).ToArgb() );
 		}
 
 		[Fact]
