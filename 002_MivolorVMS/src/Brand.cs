@@ -354,12 +354,10 @@ namespace Mivolor.VMS
                 if (Logo != null)
                 {
                     // GDI+ normally expects the source stream to stay open for the life of an
-                    // Image. This stream is disposed on return, so callers that draw the image
-                    // later depend on how GDI+ treats disposed streams.
-                    using (MemoryStream ms = new MemoryStream(Logo))
-                    {
-                        return Image.FromStream(ms);
-                    }
+                    // Image. This stream is left open, so callers can draw or save the image
+                    // later.
+                    MemoryStream ms = new MemoryStream(Logo);
+                    return Image.FromStream(ms);
                 }
             }
             catch { }
@@ -373,10 +371,8 @@ namespace Mivolor.VMS
             {
                 if (WizardImage != null)
                 {
-                    using (MemoryStream ms = new MemoryStream(WizardImage))
-                    {
-                        return Image.FromStream(ms);
-                    }
+                    MemoryStream ms = new MemoryStream(WizardImage);
+                    return Image.FromStream(ms);
                 }
             }
             catch { }
@@ -397,10 +393,8 @@ namespace Mivolor.VMS
 
                 if (ClientCellLogo != null)
                 {
-                    using (MemoryStream ms = new MemoryStream(ClientCellLogo))
-                    {
-                        return Image.FromStream(ms);
-                    }
+                    MemoryStream ms = new MemoryStream(ClientCellLogo);
+                    return Image.FromStream(ms);
                 }
             }
             catch { }
@@ -414,10 +408,8 @@ namespace Mivolor.VMS
             {
                 if (ClientToolbarLogo != null)
                 {
-                    using (MemoryStream ms = new MemoryStream(ClientToolbarLogo))
-                    {
-                        return Image.FromStream(ms);
-                    }
+                    MemoryStream ms = new MemoryStream(ClientToolbarLogo);
+                    return Image.FromStream(ms);
                 }
             }
             catch { }
