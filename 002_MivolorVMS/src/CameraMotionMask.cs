@@ -192,9 +192,11 @@ namespace Mivolor.VMS
         /// </summary>
         public override int GetHashCode()
         {
-            // BitArray does not override GetHashCode, so two equal masks can give different hash
-            // codes.
-            return _bitArray.GetHashCode();
+            // The hash is built from the mask bits only, matching Equals.
+            int hash = 17;
+            for (int i = 0; i < MaskBitsCount; i++)
+                hash = unchecked(hash * 31 + (_bitArray.Get(i) ? 1 : 0));
+            return hash;
         }
 
         #endregion
