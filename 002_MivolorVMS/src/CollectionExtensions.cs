@@ -188,9 +188,9 @@ namespace Mivolor.VMS
                     }
                     if (x.IsShared != y.IsShared)
                     {
-                        // Since false is less than true, non-shared profiles sort before shared
-                        // ones, which is the reverse of the summary above.
-                        return x.IsShared.CompareTo(y.IsShared);
+                        // Since false is less than true, comparing y with x puts shared profiles
+                        // before non-shared ones, as the summary above says.
+                        return y.IsShared.CompareTo(x.IsShared);
                     }
                     return 
                         x.Index != y.Index ? 
