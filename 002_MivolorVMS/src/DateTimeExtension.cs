@@ -31,7 +31,7 @@ namespace Mivolor.VMS
         ///<returns>yyyy-MM-ddTHH:mm:ss.fff</returns>
         public static String ToNetworkDateAndTime(this DateTime time)
         {
-            return time.ToString("yyyy-MM-ddTHH:mm:ss.fff");
+            return time.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -41,8 +41,8 @@ namespace Mivolor.VMS
         public static string ToNetworkDateAndTime(this DateTime time, bool isUTC)
         {
             if (isUTC)
-                return time.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
-            return time.ToString("yyyy-MM-ddTHH:mm:ss.fff");
+                return time.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+            return time.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// On failure the result is DateTime.MinValue. Styles.None leaves a string without a zone
