@@ -88,7 +88,10 @@ namespace Mivolor.VMS
 
         public override int GetHashCode()
         {
-            return _moduleIds.GetHashCode();
+            int hash = 17;
+            foreach (Guid id in _moduleIds)
+                hash = unchecked(hash * 31 + id.GetHashCode());
+            return hash;
         }
 
         /// <summary>
