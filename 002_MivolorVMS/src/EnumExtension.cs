@@ -27,11 +27,13 @@ namespace Mivolor.VMS
             if (formatString == "h264")
                 return VideoFrameFormat.H264;
             
+            if (formatString == "h265")
+                return VideoFrameFormat.H265;
+            
             if (formatString == "sync")
                 return VideoFrameFormat.Sync;
             
-            // Anything unrecognised becomes Jpeg, including "h265": there is no branch for it, so
-            // "H.265" comes back as Jpeg.
+            // Anything unrecognised becomes Jpeg.
             return VideoFrameFormat.Jpeg;
         }
 
