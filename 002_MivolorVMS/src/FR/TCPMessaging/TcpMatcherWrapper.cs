@@ -33,8 +33,17 @@ namespace Mivolor.VMS.FR.TCPMessaging
 				//------
 
 				var cmParams = new TcpMatchParams(descriptorA, descriptorB);
-				var result = TcpHelper.PerformRequest(_socket, TcpMessageType.Match, cmParams, false);
-				return (Single)result;
+				try
+				{
+					var result = TcpHelper.PerformRequest(_socket, TcpMessageType.Match, cmParams, false);
+					return (Single)result;
+				}
+				catch
+				{
+					Dispose();
+
+					throw;
+				}
 			}
 		}
 
