@@ -33,8 +33,8 @@ namespace Mivolor.VMS
         }
 
         /// <summary>
-        /// Makes a deep copy: the byte array is duplicated and the frame is cloned. Frame must not
-        /// be null, or the Clone call throws.
+        /// Makes a deep copy: the byte array is duplicated and the frame is cloned. A null Frame
+        /// is copied as null.
         /// </summary>
         public HeatmapReportResult(HeatmapReportResult reportResult)
         {
@@ -50,7 +50,7 @@ namespace Mivolor.VMS
 
             MapImageSize = reportResult.MapImageSize;
 
-            Frame = (VideoFrame)reportResult.Frame.Clone();
+            Frame = reportResult.Frame == null ? null : (VideoFrame)reportResult.Frame.Clone();
         }
 
         public virtual object Clone()
