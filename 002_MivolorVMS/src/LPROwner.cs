@@ -55,9 +55,9 @@ namespace Mivolor.VMS
 			Phone = owner.Phone;
 			Description = owner.Description;
 			GroupIDs = owner.GroupIDs.CreateItemsCopy();
-			// Pass is shared with the source, not cloned, so both owners refer to the same pass
+			// Pass is cloned from the source, so each owner has its own pass
 			// object.
-			Pass = owner.Pass != null ? owner.Pass : null;
+			Pass = owner.Pass != null ? (LPRPass)owner.Pass.Clone() : null;
 		}
 
 		/// <summary>
