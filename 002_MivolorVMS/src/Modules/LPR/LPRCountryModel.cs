@@ -53,6 +53,10 @@ namespace Mivolor.VMS.Modules.LPR
 		{
 			if (info == null)
 				throw new ArgumentNullException();
+
+			_id = info._id;
+			IsEnabled = info.IsEnabled;
+			Priority = info.Priority;
 		}
 
 		#endregion
