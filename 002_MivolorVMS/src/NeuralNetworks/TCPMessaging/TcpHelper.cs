@@ -51,7 +51,7 @@ namespace Mivolor.VMS.NeuralNetworks.TCPMessaging
 				throw new ApplicationException("Connection was closed.");
 
 			if (readedBytes1 < HEADER_LENGTH)
-				throw new ApplicationException("Not enough data.");
+				Array.Copy(ReadBytes(socket, HEADER_LENGTH - readedBytes1), 0, headerBytes, readedBytes1, HEADER_LENGTH - readedBytes1);
 
 			// Проверим заголовок сообщения
 
