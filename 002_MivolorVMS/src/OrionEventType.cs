@@ -83,8 +83,8 @@ namespace Mivolor.VMS
         /// For example, 0x40b is 1035 and 0x5fc is 1532.
         /// </summary>
         Event1035 = 0x40b,
-        Event1133 = 0x475,
-        Event1136 = 0x478,
+        Event1133 = 0x46d,
+        Event1136 = 0x470,
         Event1204 = 0x4b4,
         Event1205 = 0x4b5,
         Event1531 = 0x5fb,
