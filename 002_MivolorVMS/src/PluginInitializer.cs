@@ -33,8 +33,8 @@ namespace Mivolor.VMS
                 {
                     lock (_syncRoot)
                     {
-                        // The flag is set before loading, so a load exception does not lead to a
-                        // retry, and it leaves the plugins loaded so far registered.
+                        // The flag is set before loading, so the folder is loaded once; a file
+                        // that cannot be loaded is logged and skipped.
                         if (!_isInitialized)
                         {
                             _isInitialized = true;
@@ -45,7 +45,16 @@ namespace Mivolor.VMS
 
                             string[] filePaths = Directory.GetFiles(path, "*.dll");
                             foreach (string filePath in filePaths)
-                                LoadPluginsFromFile(filePath);
+                            {
+                                try
+                                {
+                                    LoadPluginsFromFile(filePath);
+                                }
+                                catch (Exception err)
+                                {
+                                    PluginLog.Default.WriteErrorFormated(err, "Cannot load assembly {0}.", filePath);
+                                }
+                            }
                         }
                     }
                 }

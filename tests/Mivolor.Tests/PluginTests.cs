@@ -96,7 +96,7 @@ namespace T10Plugin
 		}
 
 		[Fact]
-		public void AMissingFolderLoadsNothingAndABrokenFileFails()
+		public void AMissingFolderLoadsNothingAndABrokenFileIsSkipped()
 		{
 			using( var noModules = new IsolatedLibrary() )
 				Assert.Equal( new object[] { true, 0 }, noModules.Run( () => new object[] { PluginInitializer.Initialize(), PluginInitializer.GetDescriptors().Count } ) );
@@ -104,7 +104,8 @@ namespace T10Plugin
 			using( var broken = new IsolatedLibrary() )
 			{
 				broken.Write( Path.Combine( "modules", "Broken.dll" ), "not an assembly" );
-				Assert.Equal( new object[] { false, 0 }, broken.Run( () => new object[] { PluginInitializer.Initialize(), PluginInitializer.GetDescriptors().Count } ) );
+				CompilePlugin( broken, "T10Plugin" );
+				Assert.Equal( new object[] { true, 1 }, broken.Run( () => new object[] { PluginInitializer.Initialize(), PluginInitializer.GetDescriptors().Count } ) );
 			}
 		}
 
