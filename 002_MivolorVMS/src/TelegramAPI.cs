@@ -187,9 +187,18 @@ namespace Mivolor.VMS
 		private static string PrepareText(string text)
 		{
 			// Backslashes are escaped before quotes; the reverse order would double the backslash
-			// added for each quote. Control characters such as newlines are not escaped. Null text
-			// throws here.
-			return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
+			// added for each quote. Control characters such as newlines are written as \u escapes
+			// afterwards. Null text throws here.
+			string escaped = text.Replace("\\", "\\\\").Replace("\"", "\\\"");
+			StringBuilder builder = new StringBuilder(escaped.Length);
+			foreach (char c in escaped)
+			{
+				if (c < ' ')
+					builder.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
+				else
+					builder.Append(c);
+			}
+			return builder.ToString();
 		}
 
 		#endregion
