@@ -76,6 +76,7 @@ namespace Mivolor.VMS {
             // the copied elements are independent values.
             this.Points = zone.Points.CreateItemsCopy();
             this.StaySeconds = zone.StaySeconds;
+            this.FadeTimeMs = zone.FadeTimeMs;
         }
         /// <summary>
         /// Получения копии объекта
