@@ -510,9 +510,9 @@ namespace Mivolor.VMS {
             // Field initializers do not run on deserialization, so fields missing from older data
             // are restored here.
             if( _externalModuleParams == null ) _externalModuleParams = string.Empty;
-            // A stored 0 is treated as absent and set to 0.5. The setter clamps to 1..100, so a
-            // value below 1 can only come from this path.
-            if( _markerSensitivity == 0 ) _markerSensitivity = 0.5f;
+            // A stored 0 is treated as absent and set to the default 50. The setter clamps to
+            // 1..100, so a stored 0 can only come from older data.
+            if( _markerSensitivity == 0 ) _markerSensitivity = 50;
             if( _markerJpegDatas == null ) _markerJpegDatas = new List<byte[]>();
         }
     }
