@@ -175,8 +175,8 @@ namespace Mivolor.VMS.FR.TCPMessaging
             }
             if (received < HEADER_LENGTH)
             {
-                // Client sent rubbish, drop it.
-                throw new ApplicationException("Not enough data.");
+                // Header arrived in parts, read the rest of it.
+                Array.Copy(ReadBytes(socket, HEADER_LENGTH - received), 0, buf, received, HEADER_LENGTH - received);
             }
 
             // Validate the header.
