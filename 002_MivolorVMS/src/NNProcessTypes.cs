@@ -353,9 +353,10 @@ namespace Mivolor.VMS
 
         public override int GetHashCode()
         {
-            // This is the list's reference hash, so two results that are equal by content can
-            // produce different hashes.
-            return Blobs.GetHashCode();
+            int hash = 17;
+            foreach (NNAnalyticsBlob blob in Blobs)
+                hash = unchecked(hash * 31 + blob.GetHashCode());
+            return hash;
         }
         #endregion
     }
@@ -508,8 +509,10 @@ namespace Mivolor.VMS
 
         public override int GetHashCode()
         {
-            // This is the list's reference hash, not one computed from its items.
-            return Thresholds.GetHashCode();
+            int hash = 17;
+            foreach (NNDetectionThreshold threshold in Thresholds)
+                hash = unchecked(hash * 31 + threshold.GetHashCode());
+            return hash;
         }
 
         /// <summary>
