@@ -1,10 +1,15 @@
 using System;
 using System.Drawing;
+using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using Mivolor.Stubs.Modules;
 using Mivolor.VMS;
 using Mivolor.VMS.LPR.TCPMessaging;
 using Xunit;
+using FR = Mivolor.VMS.FR.TCPMessaging;
+using NN = Mivolor.VMS.NeuralNetworks.TCPMessaging;
 
 namespace Mivolor.Tests
 {
@@ -112,6 +117,51 @@ namespace Mivolor.Tests
 			finally
 			{
 				LPRCameraModule.TcpPort = _fixture.Module.Port;
+			}
+		}
+
+		[Fact]
+		public void AHeaderThatArrivesInPartsIsRead()
+		{
+			// The LPR, FR and NN readers alike: the peer's header comes in two TCP segments.
+			Assert.Equal(new byte[] { 7 }, ReadSplit(s => TcpHelper.SendMessage(s, TcpMessageType.OK, new byte[] { 7 }), s => TcpHelper.ReadMessage(s).Body));
+			Assert.Equal(new byte[] { 8 }, ReadSplit(s => FR.TcpHelper.SendMessage(s, FR.TcpMessageType.OK, new byte[] { 8 }), s => FR.TcpHelper.ReadMessage(s).Body));
+			Assert.Equal(new byte[] { 9 }, ReadSplit(s => NN.TcpHelper.SendMessage(s, NN.TcpMessageType.OK, new byte[] { 9 }), s => NN.TcpHelper.ReadMessage(s).Body));
+		}
+
+		/// <summary>
+		/// Frames a message with the helper's own send, then sends it again in two parts, the first
+		/// three bytes of the header and, once the reader has taken those, the rest.
+		/// </summary>
+		private static byte[] ReadSplit(Action<Socket> send, Func<Socket, byte[]> read)
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			try
+			{
+				using (var reader = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+				{
+					reader.ReceiveTimeout = 5000;
+					reader.Connect((IPEndPoint)listener.LocalEndpoint);
+					using (var writer = listener.AcceptSocket())
+					{
+						send(writer);
+						Thread.Sleep(100);
+						var framed = new byte[reader.Available];
+						reader.Receive(framed);
+
+						writer.Send(framed, 0, 3, SocketFlags.None);
+						Thread.Sleep(100);
+						var result = Task.Run(() => read(reader));
+						Thread.Sleep(100);
+						writer.Send(framed, 3, framed.Length - 3, SocketFlags.None);
+						return result.Result;
+					}
+				}
+			}
+			finally
+			{
+				listener.Stop();
 			}
 		}
 	}
