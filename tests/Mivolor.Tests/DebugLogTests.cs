@@ -21,7 +21,7 @@ namespace Mivolor.Tests
 			{
 				// No +DebugLogLevel line: the level is Information.
 				lib.Write( "config/Mivolor.flags", "+DebugLog:Net,Client", "+DebugLog:Disk" );
-				var service = "t10-" + Guid.NewGuid().ToString( "N" );
+				var service = "mivolor-log-" + Guid.NewGuid().ToString( "N" );
 				string runFolder = null;
 				try
 				{

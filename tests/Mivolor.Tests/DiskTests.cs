@@ -11,7 +11,7 @@ namespace Mivolor.Tests
 		[Fact]
 		public void ArchiveSizeOfADiskIsTheSizeOfItsFolderInMegabytes()
 		{
-			string root = Path.Combine( Path.GetTempPath(), "t11-disk-" + Guid.NewGuid().ToString( "N" ) );
+			string root = Path.Combine( Path.GetTempPath(), "mivolor-disk-" + Guid.NewGuid().ToString( "N" ) );
 			Directory.CreateDirectory( Path.Combine( root, "archive", "cam1" ) );
 			try
 			{

@@ -17,7 +17,7 @@ namespace Mivolor.Tests
 
 		public IsolatedLibrary()
 		{
-			Directory = Path.Combine( Path.GetTempPath(), "mivolor-t10-" + Guid.NewGuid().ToString( "N" ) );
+			Directory = Path.Combine( Path.GetTempPath(), "mivolor-" + Guid.NewGuid().ToString( "N" ) );
 			System.IO.Directory.CreateDirectory( Directory );
 			foreach( var file in System.IO.Directory.GetFiles( AppDomain.CurrentDomain.BaseDirectory, "*.dll" ) )
 				File.Copy( file, Path.Combine( Directory, Path.GetFileName( file ) ) );
@@ -59,7 +59,7 @@ namespace Mivolor.Tests
 		private ProbeRunner Runner()
 		{
 			if( _domain == null )
-				_domain = AppDomain.CreateDomain( "t10-" + Guid.NewGuid().ToString( "N" ), null, new AppDomainSetup { ApplicationBase = Directory } );
+				_domain = AppDomain.CreateDomain( "mivolor-" + Guid.NewGuid().ToString( "N" ), null, new AppDomainSetup { ApplicationBase = Directory } );
 			return (ProbeRunner) _domain.CreateInstanceAndUnwrap( typeof( ProbeRunner ).Assembly.FullName, typeof( ProbeRunner ).FullName );
 		}
 	}

@@ -46,7 +46,7 @@ namespace Mivolor.Tests
 		[Fact]
 		public void TextFileEncodingIsTakenFromItsByteOrderMark()
 		{
-			string folder = Path.Combine( Path.GetTempPath(), "t11-enc-" + Guid.NewGuid().ToString( "N" ) );
+			string folder = Path.Combine( Path.GetTempPath(), "mivolor-enc-" + Guid.NewGuid().ToString( "N" ) );
 			Directory.CreateDirectory( folder );
 			try
 			{
@@ -75,7 +75,7 @@ namespace Mivolor.Tests
 		[Fact]
 		public void DirectorySizeSumsNestedFilesUnlessCancelled()
 		{
-			string folder = Path.Combine( Path.GetTempPath(), "t11-size-" + Guid.NewGuid().ToString( "N" ) );
+			string folder = Path.Combine( Path.GetTempPath(), "mivolor-size-" + Guid.NewGuid().ToString( "N" ) );
 			Directory.CreateDirectory( Path.Combine( folder, "a", "b" ) );
 			try
 			{

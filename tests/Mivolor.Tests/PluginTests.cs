@@ -18,7 +18,7 @@ namespace Mivolor.Tests
 		private const string PluginSource = @"
 using System;
 using Mivolor.VMS;
-namespace T10Plugin
+namespace TestPlugin
 {
 	public class CounterPlugin : IPlugin
 	{
@@ -55,7 +55,7 @@ namespace T10Plugin
 		{
 			using( var lib = new IsolatedLibrary() )
 			{
-				CompilePlugin( lib, "T10Plugin" );
+				CompilePlugin( lib, "TestPlugin" );
 
 				var results = lib.Run( () => {
 					var loaded = PluginInitializer.Initialize();
@@ -87,7 +87,7 @@ namespace T10Plugin
 						restored.GetType().GetField( "LastNote" ).GetValue( restored ),
 						copy.GetModuleName(), restoredModule.GetType().GetField( "Threshold" ).GetValue( restoredModule ),
 						ReferenceEquals( restoredModule, realModule ), copy.Equals( cameraModule ),
-						PluginInitializer.TryCreateAction( new ExternalActionDesc( plugin.ID, actionType.Assembly.FullName, "T10Plugin.Missing" ) ) == null,
+						PluginInitializer.TryCreateAction( new ExternalActionDesc( plugin.ID, actionType.Assembly.FullName, "TestPlugin.Missing" ) ) == null,
 						PluginInitializer.TryFreePlugin( plugin ) };
 				} );
 
@@ -104,7 +104,7 @@ namespace T10Plugin
 			using( var broken = new IsolatedLibrary() )
 			{
 				broken.Write( Path.Combine( "modules", "Broken.dll" ), "not an assembly" );
-				CompilePlugin( broken, "T10Plugin" );
+				CompilePlugin( broken, "TestPlugin" );
 				Assert.Equal( new object[] { true, 1 }, broken.Run( () => new object[] { PluginInitializer.Initialize(), PluginInitializer.GetDescriptors().Count } ) );
 			}
 		}

@@ -75,7 +75,7 @@ namespace Mivolor.Tests
 		public void ColourSchemeIsLoadedFromItsFileAndSavedBack()
 		{
 			string saved = Environment.GetEnvironmentVariable( "XDG_DATA_HOME" );
-			string root = Path.Combine( Path.GetTempPath(), "t11-pos-" + Guid.NewGuid().ToString( "N" ) );
+			string root = Path.Combine( Path.GetTempPath(), "mivolor-pos-" + Guid.NewGuid().ToString( "N" ) );
 			string folder = Path.Combine( root, Brand.GetClientNameEN() );
 			Directory.CreateDirectory( folder );
 			try
@@ -119,7 +119,7 @@ namespace Mivolor.Tests
 		public void DefaultSchemeIsWrittenToAFreshDataFolder()
 		{
 			string saved = Environment.GetEnvironmentVariable( "XDG_DATA_HOME" );
-			string root = Path.Combine( Path.GetTempPath(), "t11-pos-" + Guid.NewGuid().ToString( "N" ) );
+			string root = Path.Combine( Path.GetTempPath(), "mivolor-pos-" + Guid.NewGuid().ToString( "N" ) );
 			try
 			{
 				Environment.SetEnvironmentVariable( "XDG_DATA_HOME", root );
