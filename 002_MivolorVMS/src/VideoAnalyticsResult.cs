@@ -163,8 +163,8 @@ namespace Mivolor.VMS
 		public TrackAnalyticsResult TrackData { get; set; }
 
 		/// <summary>
-		/// Unlike the list properties, this setter accepts null, and IsEmpty and IsAnalytics read
-		/// CounterData.IsEmpty without a null check.
+		/// Unlike the list properties, this is a struct, so it is never null and IsEmpty and
+		/// IsAnalytics read CounterData.IsEmpty directly.
 		/// </summary>
 		private CounterAnalyticsResult _counterData;
         
