@@ -42,7 +42,8 @@ namespace Mivolor.VMS
 			}
 			catch
 			{}
-			return true;
+			// Besides valid certificates, only the server's own self-signed one is let through.
+			return (sslPolicyErrors == SslPolicyErrors.None) || ((cert != null) && cert.Subject.Contains("MivolorHTTPS", StringComparison.OrdinalIgnoreCase));
 		}
 	}
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using Mivolor.VMS;
 using Mivolor.VMS.CSPE;
 using ServerStubs;
@@ -65,6 +68,20 @@ namespace Mivolor.Tests
 				Configured( new BuildServerHealthReportRequest( _server.HostID, reportParams ), connection ) );
 
 			Assert.NotEmpty( response.Result );
+		}
+
+		[Fact]
+		public void OnlyValidCertificatesAreTrusted()
+		{
+			var connection = Connection( PasswordHash );
+			RequestExecutor.ExecuteAndCheckResult<GetServerStatusResponse>( connection, Configured( new GetServerStatusRequest( _server.HostID ), connection ) );
+			// A self-signed certificate issued to "CN=camera".
+			var certificate = new X509Certificate( Convert.FromBase64String(
+				"MIIBeTCCAR+gAwIBAgIUYkkhHAIuMz501Ptp6dK1STwimggwCgYIKoZIzj0EAwIwETEPMA0GA1UEAwwGY2FtZXJhMCAXDTI2MTIxNzE5MjExN1oYDzIxMjYxMTIzMTkyMTE3WjARMQ8wDQYDVQQDDAZjYW1lcmEwWTATBgcqhkjOPQIBBggqhkjOPQMBBwNCAARcvAwXLUGqEgKuSj17Izs/YDMKA0YBu/1fnBCN+OfX1q/ynvEHtpma8p0GxGHeyorukWNg/mIs4pkC+4Gdrg1Io1MwUTAdBgNVHQ4EFgQUc0FfBPlf4mS6xhJ6nhaiDLeuSsUwHwYDVR0jBBgwFoAUc0FfBPlf4mS6xhJ6nhaiDLeuSsUwDwYDVR0TAQH/BAUwAwEB/zAKBggqhkjOPQQDAgNIADBFAiEAqsi7oQH6D7zDkE8x4TBiX/bjUqAmMsgq5lp+xmmH3aICIAMF7V/jqybSOSk8nZKS2OiX4z0K1gOor6CFlJ90JPIO" ) );
+			var check = ServicePointManager.ServerCertificateValidationCallback;
+
+			Assert.True( check( null, certificate, null, SslPolicyErrors.None ) );
+			Assert.False( check( null, certificate, null, SslPolicyErrors.RemoteCertificateChainErrors ) );
 		}
 
 		[Fact]
