@@ -62,7 +62,7 @@ namespace Mivolor.VMS
                 {
                     if (!_isTls12Enabled)
                     {
-                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls |
+                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls |
                                                                SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                         _isTls12Enabled = true;
                     }

@@ -68,6 +68,14 @@ namespace Mivolor.Tests
 		}
 
 		[Fact]
+		public void Tls12IsEnabledAndSsl3IsNot()
+		{
+			Assert.True( NetworkHelper.EnableTls12Safe() );
+			Assert.Equal( SecurityProtocolType.Tls12, ServicePointManager.SecurityProtocol & SecurityProtocolType.Tls12 );
+			Assert.Equal( (SecurityProtocolType) 0, ServicePointManager.SecurityProtocol & SecurityProtocolType.Ssl3 );
+		}
+
+		[Fact]
 		public void UrisCarryPortOnlyWhenNotDefaultAndJoinParams()
 		{
 			Assert.Equal( "http://cam.local/video.cgi?res=1&fps=5", NetworkHelper.CreateHttpUri( "cam.local", 80, "video.cgi?res=1", "&fps=5" ) );
