@@ -142,10 +142,10 @@ namespace Mivolor.VMS
                 result.Tilt = rightPoint.PtzTilt;
             else
             {
-                // Here the tilt increases from the right point towards the left point, so the
-                // right point is the base and the left point gets the 360 wrap.
-                float tilt = leftPoint.PtzTilt >= rightPoint.PtzTilt ? leftPoint.PtzTilt : leftPoint.PtzTilt + 360;
-                result.Tilt = rightPoint.PtzTilt + (tilt - rightPoint.PtzTilt) / (leftPoint.StaticX - rightPoint.StaticX) * (staticPosition.X - rightPoint.StaticX);
+                // Here the tilt increases from the left point towards the right point, so the
+                // left point is the base and the right point gets the 360 wrap.
+                float tilt = rightPoint.PtzTilt >= leftPoint.PtzTilt ? rightPoint.PtzTilt : rightPoint.PtzTilt + 360;
+                result.Tilt = leftPoint.PtzTilt + (tilt - leftPoint.PtzTilt) / (rightPoint.StaticX - leftPoint.StaticX) * (staticPosition.X - leftPoint.StaticX);
             }
 
             if (leftPoint.StaticX == rightPoint.StaticX)
@@ -205,8 +205,8 @@ namespace Mivolor.VMS
         {
             PtzAbsolutePosition result = new PtzAbsolutePosition();
 
-            // At 270 degrees pan follows inverted Y, from the bottom point upward. Tilt and zoom
-            // follow X from the left point.
+            // At 270 degrees pan follows inverted Y, from the bottom point upward. Tilt follows
+            // inverted X, from the right point leftward, and zoom follows X from the left point.
             if (topPoint.StaticY == bottomPoint.StaticY)
                 result.Pan = bottomPoint.PtzPan;
             else
@@ -219,8 +219,8 @@ namespace Mivolor.VMS
                 result.Tilt = leftPoint.PtzTilt;
             else
             {
-                float tilt = rightPoint.PtzTilt >= leftPoint.PtzTilt ? rightPoint.PtzTilt : rightPoint.PtzTilt + 360;
-                result.Tilt = leftPoint.PtzTilt + (tilt - leftPoint.PtzTilt) / (rightPoint.StaticX - leftPoint.StaticX) * (staticPosition.X - leftPoint.StaticX);
+                float tilt = leftPoint.PtzTilt >= rightPoint.PtzTilt ? leftPoint.PtzTilt : leftPoint.PtzTilt + 360;
+                result.Tilt = rightPoint.PtzTilt + (tilt - rightPoint.PtzTilt) / (leftPoint.StaticX - rightPoint.StaticX) * (staticPosition.X - rightPoint.StaticX);
             }
 
             if (leftPoint.StaticX == rightPoint.StaticX)
