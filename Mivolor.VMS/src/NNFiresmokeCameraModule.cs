@@ -107,9 +107,9 @@ namespace Mivolor.VMS
 			AutoAlarm = true;
 			AutoAlarmSeconds = DEFAULT_AUTO_ALARM_SEC;
 
-			// New instances list Person and Transport as their object groups by default.
-			ObjectGroupTypes.Add (NNObjectGroupType.Person);
-			ObjectGroupTypes.Add (NNObjectGroupType.Transport);
+			// New instances list Fire and Smoke as their object groups by default.
+			ObjectGroupTypes.Add (NNObjectGroupType.Fire);
+			ObjectGroupTypes.Add (NNObjectGroupType.Smoke);
 		}
 
         public NNFireSmokeCameraModule (NNFireSmokeCameraModule config) : base (config)

@@ -82,6 +82,12 @@ namespace Mivolor.Tests
 		}
 
 		[Fact]
+		public void ANewFireSmokeModuleLooksForFireAndSmoke()
+		{
+			Assert.Equal( new[] { NNObjectGroupType.Fire, NNObjectGroupType.Smoke }, new NNFireSmokeCameraModule().ObjectGroupTypes.ToArray() );
+		}
+
+		[Fact]
 		public void CameraChoosesItsBetterStreamAndAudioMode()
 		{
 			var camera = new Camera { BaseSource = new CameraSource { Resolution = "1080p", Compression = ImageCompression.Low } };
