@@ -69,7 +69,7 @@ namespace Mivolor.VMS
 		}
 
 		/// <summary>
-		/// Only Reference frames are kept, and Jpeg and Sync frames are never skipped.
+		/// Frames other than Reference frames may be skipped, and so may Jpeg and Sync frames, as in VideoFrame.
 		/// </summary>
 		public bool CanBeSkipped
 		{
