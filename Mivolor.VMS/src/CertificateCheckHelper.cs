@@ -30,10 +30,11 @@ namespace Mivolor.VMS
 
 		private static bool ValidateServerCertificate(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors sslPolicyErrors)
 		{
+			// Besides valid certificates, only the server's own self-signed one is let through.
+			bool isTrusted = (sslPolicyErrors == SslPolicyErrors.None) || ((cert != null) && cert.Subject.Contains("MivolorHTTPS", StringComparison.OrdinalIgnoreCase));
 			try
 			{
-				if (DebugLog.Errors.IsEnabled && (sslPolicyErrors != SslPolicyErrors.None) &&
-					!cert.Subject.Contains("MivolorHTTPS", StringComparison.OrdinalIgnoreCase) &&
+				if (DebugLog.Errors.IsEnabled && !isTrusted &&
 					Kernel.ElapcedOrNotSetMs(_lastError, ERROR_REPEAT_TIME_MS))
 				{
 					_lastError	= DateTime.Now;
@@ -42,8 +43,7 @@ namespace Mivolor.VMS
 			}
 			catch
 			{}
-			// Besides valid certificates, only the server's own self-signed one is let through.
-			return (sslPolicyErrors == SslPolicyErrors.None) || ((cert != null) && cert.Subject.Contains("MivolorHTTPS", StringComparison.OrdinalIgnoreCase));
+			return isTrusted;
 		}
 	}
 }
